@@ -784,11 +784,11 @@ namespace EleInvoicePrint
             {
                 myAccessHelp = new AccessHelper.AccessHelp();
                 //创建数据库文件
-                Column columnInputDate = (Column)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0000061B-0000-0010-8000-00AA006D2EA4")));
-                Column columnInvoiceNo = (Column)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0000061B-0000-0010-8000-00AA006D2EA4")));
-                Column columnAmount = (Column)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0000061B-0000-0010-8000-00AA006D2EA4")));
-                Column columnInvoiceDate = (Column)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0000061B-0000-0010-8000-00AA006D2EA4")));
-                Column columnVehNo = (Column)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0000061B-0000-0010-8000-00AA006D2EA4")));
+                Column columnInputDate = new Column();
+                Column columnInvoiceNo = new Column();
+                Column columnAmount = new Column();
+                Column columnInvoiceDate = new Column();
+                Column columnVehNo = new Column();
 
                 // Every column is nullable long text, so all values, including amounts and dates,
                 // are stored as strings.
@@ -822,9 +822,9 @@ namespace EleInvoicePrint
 
                 //创建PC硬件信息表
                 Column[] columnPcHwMsg = new Column[3] { 
-                    (Column)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0000061B-0000-0010-8000-00AA006D2EA4"))),
-                    (Column)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0000061B-0000-0010-8000-00AA006D2EA4"))),
-                    (Column)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0000061B-0000-0010-8000-00AA006D2EA4")))
+                    new Column(),
+                    new Column(),
+                    new Column()
                 };
                 columnPcHwMsg[0].Type = DataTypeEnum.adLongVarWChar;
                 columnPcHwMsg[0].DefinedSize = 255;
@@ -844,7 +844,7 @@ namespace EleInvoicePrint
                 myAccessHelp.CreateAccessTab(DbFileFullName, DbPsw, "PcHwMsg", columnPcHwMsg);
 
                 //创建数据库时间字段
-                Column columnDbCreateDate = (Column)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0000061B-0000-0010-8000-00AA006D2EA4")));               
+                Column columnDbCreateDate = new Column();               
                 columnDbCreateDate.Type = DataTypeEnum.adLongVarWChar;
                 columnDbCreateDate.DefinedSize = 255;
                 columnDbCreateDate.Name = "dbCreateDate";

@@ -7,12 +7,9 @@ using System.IO;
 using System.Management;
 using Microsoft.Win32;
 using System.Data.OleDb;
-using com.google.zxing;
-using com.google.zxing.common;
 
 using rsaHelper;
 using Spire.Pdf;
-using DotNet.Utilities;
 using ExcelHelper;
 using AccessHelper;
 

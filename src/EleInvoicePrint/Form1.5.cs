@@ -6,16 +6,12 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using System.Management;
-using EleInvoicePrint.AutoUpdate;
-using EleInvoicePrint.Common;
 using ZXing;
 
 using Spire.Pdf;
 
 namespace EleInvoicePrint
 {
-    using EleInvoicePrint.AutoUpdate;
-    using EleInvoicePrint.Common;
     using System.ComponentModel;
     using System.Diagnostics;
     using System.Drawing;

@@ -10,7 +10,6 @@ using System.Security.AccessControl;
 using AccessHelper;
 using ZXing;
 using System.Management;
-using SingleInstance;
 using Microsoft.Win32;
 using System.Data.OleDb;
 using System.IO.Compression;

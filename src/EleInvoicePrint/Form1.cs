@@ -14,7 +14,6 @@ using ZXing.QrCode;
 using ZXing.Common;
 using System.Security.Cryptography;
 using Utility;
-using Utility.IO;
 using System.Security;
 
 using Spire.Pdf;
@@ -252,7 +251,7 @@ namespace EleInvoicePrint
         /// <param name="path">路径</param>  
         /// <param name="name">键名</param>  
         /// <param name="vale">键值</param>
-        public bool ModifyReg(string path, string name, string vale, bool fIsNum)
+        public bool ModifyReg(string path, string name, string vale, bool fIsNum = false)
         {
             try
             {

@@ -12,7 +12,6 @@ using ZXing;
 using ZXing.Common;
 using ZXing.QrCode;
 using ZXing.Datamatrix;
-using ReadCRxFileHelper;
 using AccessHelper;
 using SoftKeyYT88Helper;
 

@@ -13,10 +13,7 @@ using ZXing.QrCode;
 using ZXing.Datamatrix;
 using SoftKeyYT88Helper;
 using ExcelHelper;
-using ReadCRxFileHelper;
 using AccessHelper;
-using LogHelper;
-using GetDeviceCodeHelper;
 using rsaHelper;
 
 namespace EleInvoicePrint

@@ -12,6 +12,7 @@ using NPOI.HSSF.UserModel;
 using NPOI.HPSF;
 using NPOI.HSSF.Record.Aggregates;
 using NPOI.SS.Formula.Functions;
+using HorizontalAlignment = NPOI.SS.UserModel.HorizontalAlignment;
 
 namespace ExcelHelper
 {
