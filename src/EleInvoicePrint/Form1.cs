@@ -30,7 +30,7 @@ namespace EleInvoicePrint
 
 
         public static bool fExistAuthMsg = false;
-        public static KEY_TYPE KeyType = KEY_TYPE.NONE;
+        public static KEY_TYPE KeyType = KEY_TYPE.UNKOWN;
         public static bool fKeyValid = false;
 
         #region 生成打印文件所需ID及目录路径
