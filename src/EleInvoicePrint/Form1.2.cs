@@ -650,9 +650,6 @@ namespace EleInvoicePrint
             tmpConfigData = SystemConfigHelper.GetConfigData("FucSel", string.Empty);
             if (tmpConfigData.Length > 0)
             {
-                // The colour combo is reset to its first item whenever a saved FucSel exists,
-                // which replaces the PrintColor value set above.
-                comboBox4.Text = comboBox4.Items[0].ToString();
                 // Unknown FucSel values fall back to Excel output, the same as no value at all.
                 if (tmpConfigData.Trim().Equals("OutExcel"))
                 {

@@ -49,9 +49,6 @@ namespace EleInvoicePrint
             //获取要处理文件的数量
             toolStripProgressBar1.Maximum = 0;
 
-            // invoFilesCount is what CurPrintNo is compared with to spot the last PDF.
-            int invoFilesCount = GetFilesCount(textBox4.Text.Trim(), ".pdf");
-
             // The progress bar maximum doubles as the PDF count, because ReportProgress later
             // sends CurPrintNo, which runs from 1 up to this value.
             foreach (FileInfo newFile in fatherFolder.GetFiles())
@@ -260,18 +257,10 @@ namespace EleInvoicePrint
                                     }
                                     else
                                     {
-                                        // CurPrintNo counts every PDF, including filtered and
-                                        // failed ones, so reaching invoFilesCount marks the last
-                                        // file. A partly filled sheet is printed then; otherwise
-                                        // the next invoice takes the next slot.
-                                        if (CurPrintNo >= invoFilesCount)
-                                        {
-                                            mPrinterJob.Print();
-                                        }
-                                        else
-                                        {
-                                            CurDocPageNo++;
-                                        }
+                                        // The next invoice takes the next slot. A partly filled
+                                        // sheet is printed after the loop, also when the last PDF
+                                        // is filtered out or fails.
+                                        CurDocPageNo++;
                                         PrintNow = false;
                                     }
                                 }
@@ -335,6 +324,11 @@ namespace EleInvoicePrint
                 }
             }
 
+            if (blSetPrinter && CurDocPageNo > 0)
+            {
+                mPrinterJob.Print();
+            }
+
             if (iPrintFileCount > 0)
             {
                 System.Windows.Forms.MessageBox.Show("已打印" + iPrintFileCount.ToString() + "张电子发票！");
@@ -372,7 +366,7 @@ namespace EleInvoicePrint
                 this.button1.Enabled = true;
                 PrintInvoiceClass.fPrintProcOk = false;
 
-                GetInvoInfoBgWorker.CancelAsync();
+                PrintInvoBgWorker.CancelAsync();
             }
 
         }

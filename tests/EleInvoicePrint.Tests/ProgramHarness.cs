@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -20,7 +19,7 @@ namespace EleInvoicePrint.Tests
     /// </summary>
     public sealed class ProgramHarness : IDisposable
     {
-        static readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
+        static Control marshal;
         static ProgramHarness()
         {
             // The program joins its files to BaseDirectory, which ends with a separator when it is
@@ -31,10 +30,24 @@ namespace EleInvoicePrint.Tests
                     BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
                 setup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory + "/";
             }
-            Thread t = new Thread(() => { foreach (Action a in queue.GetConsumingEnumerable()) a(); });
-            t.IsBackground = true;
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
+            // One UI thread with a message loop, as Application.Run gives the program.
+            // (the thread must not touch this class's statics while this constructor runs)
+            Control ui = null;
+            using (ManualResetEventSlim ready = new ManualResetEventSlim())
+            {
+                Thread t = new Thread(() =>
+                {
+                    ui = new Control();
+                    IntPtr handle = ui.Handle;
+                    ready.Set();
+                    Application.Run();
+                });
+                t.IsBackground = true;
+                t.SetApartmentState(ApartmentState.STA);
+                t.Start();
+                ready.Wait();
+            }
+            marshal = ui;
         }
 
         /// <summary>Runs f on the UI thread and returns its result.</summary>
@@ -42,11 +55,7 @@ namespace EleInvoicePrint.Tests
         {
             T result = default(T);
             Exception error = null;
-            using (ManualResetEventSlim done = new ManualResetEventSlim())
-            {
-                queue.Add(() => { try { result = f(); } catch (Exception ex) { error = ex; } done.Set(); });
-                done.Wait();
-            }
+            marshal.Invoke((MethodInvoker)(() => { try { result = f(); } catch (Exception ex) { error = ex; } }));
             if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
             return result;
         }
@@ -94,7 +103,6 @@ namespace EleInvoicePrint.Tests
                 answerer.Start();
                 Form = new Form1();
                 Form.Show();
-                Application.DoEvents();
             });
             return this;
         }
@@ -185,12 +193,12 @@ namespace EleInvoicePrint.Tests
             Pump(done ?? (() => true));
         }
 
-        /// <summary>Pumps the UI thread until cond holds (60 s at most), then a little more.</summary>
+        /// <summary>Waits until cond holds on the UI thread (60 s at most), then a little more.</summary>
         public void Pump(Func<bool> cond)
         {
             DateTime end = DateTime.Now.AddSeconds(60);
-            while (!OnUi(() => { Application.DoEvents(); return cond(); }) && DateTime.Now < end) Thread.Sleep(20);
-            for (int i = 0; i < 5; i++) { OnUi(() => Application.DoEvents()); Thread.Sleep(20); }
+            while (!OnUi(cond) && DateTime.Now < end) Thread.Sleep(20);
+            Thread.Sleep(100);
         }
 
         public string OnUiText(string control)
