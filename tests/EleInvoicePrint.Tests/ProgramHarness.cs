@@ -87,9 +87,14 @@ namespace EleInvoicePrint.Tests
             }
         }
 
+        /// <summary>Replaces the answer to boxes whose text contains textPart.</summary>
         public ProgramHarness Answer(string textPart, string reply)
         {
-            Answers.Add(new KeyValuePair<string, string>(textPart, reply));
+            OnUi(() =>
+            {
+                Answers.RemoveAll(a => a.Key == textPart);
+                Answers.Add(new KeyValuePair<string, string>(textPart, reply));
+            });
             return this;
         }
 
