@@ -6,7 +6,7 @@ if [ -z "${DISPLAY:-}" ]; then
     export DISPLAY=:77
     pgrep -f "Xvfb $DISPLAY" >/dev/null || { Xvfb "$DISPLAY" -screen 0 1280x1024x24 >/dev/null 2>&1 & sleep 2; }
 fi
-lpstat -r >/dev/null 2>&1 || { cupsd; sleep 2; }
+lpstat -r 2>/dev/null | grep -q "is running" || { cupsd; sleep 2; }
 if ! lpstat -p PDF >/dev/null 2>&1; then
     lpadmin -p PDF -E -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null
 fi
