@@ -14,17 +14,12 @@ namespace ADOX
 {
     public enum DataTypeEnum
     {
-        adEmpty = 0, adSmallInt = 2, adInteger = 3, adSingle = 4, adDouble = 5, adCurrency = 6,
-        adDate = 7, adBSTR = 8, adBoolean = 11, adDecimal = 14, adTinyInt = 16, adUnsignedTinyInt = 17,
-        adBigInt = 20, adGUID = 72, adBinary = 128, adChar = 129, adWChar = 130, adNumeric = 131,
-        adDBDate = 133, adDBTime = 134, adDBTimeStamp = 135, adVarChar = 200, adLongVarChar = 201,
-        adVarWChar = 202, adLongVarWChar = 203, adVarBinary = 204, adLongVarBinary = 205
+        adVarWChar = 202,
+        adLongVarWChar = 203
     }
 
-    [Flags]
     public enum ColumnAttributesEnum
     {
-        adColFixed = 1,
         adColNullable = 2
     }
 
@@ -124,8 +119,7 @@ namespace ADODB
 {
     public enum ConnectOptionEnum
     {
-        adConnectUnspecified = -1,
-        adAsyncConnect = 16
+        adConnectUnspecified = -1
     }
 
     public interface Connection

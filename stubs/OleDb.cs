@@ -21,11 +21,7 @@ namespace System.Data.OleDb
 {
     public enum OleDbType
     {
-        Empty = 0, SmallInt = 2, Integer = 3, Single = 4, Double = 5, Currency = 6, Date = 7,
-        BSTR = 8, Boolean = 11, Variant = 12, Decimal = 14, TinyInt = 16, BigInt = 20, Guid = 72,
-        Binary = 128, Char = 129, WChar = 130, Numeric = 131, DBDate = 133, DBTime = 134,
-        DBTimeStamp = 135, VarChar = 200, LongVarChar = 201, VarWChar = 202, LongVarWChar = 203,
-        VarBinary = 204, LongVarBinary = 205
+        Date = 7
     }
 
     public sealed class OleDbSchemaGuid
@@ -228,7 +224,7 @@ namespace System.Data.OleDb
         // The name is not used: parameters are bound by position.
         public OleDbParameter AddWithValue(string parameterName, object value)
         {
-            OleDbParameter p = new OleDbParameter { Value = value, OleDbType = OleDbType.VarWChar };
+            OleDbParameter p = new OleDbParameter { Value = value };
             Add(p);
             return p;
         }

@@ -179,5 +179,35 @@ namespace EleInvoicePrint.Tests
                 Assert.Equal(3, Directory.GetFiles(pdf, "*.pdf").Length);
             }
         }
+
+        [Fact]
+        public void Stop_EndsExtractionAndPrinting_BeforeTheLastFile()
+        {
+            ProgramHarness.FreshMachine();
+            string pdf = NewDir("stop");
+            for (int i = 1; i <= 8; i++)
+                InvoiceMaker.Make(Path.Combine(pdf, "s" + i + ".pdf"), "4000000" + i, "京A2222" + i, Buyer, BuyerTax);
+            using (ProgramHarness app = new ProgramHarness().Start())
+            {
+                app.Raise("button12", "Click");
+                app.SetText("textBox4", pdf);
+                app.Raise("button10", "Click", () => (int)ProgramHarness.Field(app.Form, "curProcingTpye") != 0);
+                app.Raise("button11", "Click", Done(app, "GetInvoInfoBgWorker"));
+                Assert.Single(app.BoxesWith("当前正在执行批量提取ETC电子发票内容！\r\n确定停止吗"));
+                int left = Directory.GetFiles(pdf, "*.pdf").Length;
+                Assert.InRange(left, 1, 7);
+                Assert.True(app.Get<Button>("button10").Enabled);
+
+                string first = Directory.GetFiles(pdf, "*.pdf")[0];
+                for (int i = 0; i < 30; i++) File.Copy(first, Path.Combine(pdf, "copy" + i + ".pdf"));
+                string[] before = Sheets();
+                app.Raise("button1", "Click", () => (int)ProgramHarness.Field(app.Form, "curProcingTpye") != 0);
+                app.Raise("button11", "Click", Done(app, "PrintInvoBgWorker"));
+                Assert.Single(app.BoxesWith("当前正在执行批量打印ETC电子发票"));
+                int printed = left + 30 - Directory.GetFiles(pdf, "*.pdf").Length;
+                Assert.InRange(printed, 1, left + 29);
+                WaitForSheets(printed, before);
+            }
+        }
     }
 }
