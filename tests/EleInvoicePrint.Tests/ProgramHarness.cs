@@ -90,11 +90,11 @@ namespace EleInvoicePrint.Tests
         /// <summary>Replaces the answer to boxes whose text contains textPart.</summary>
         public ProgramHarness Answer(string textPart, string reply)
         {
-            OnUi(() =>
+            lock (Boxes)
             {
                 Answers.RemoveAll(a => a.Key == textPart);
                 Answers.Add(new KeyValuePair<string, string>(textPart, reply));
-            });
+            }
             return this;
         }
 
@@ -117,38 +117,53 @@ namespace EleInvoicePrint.Tests
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             {
                 if (f == Form || !f.Visible || f.Tag as string == "answered") continue;
-                string text = f.GetType().Name == "MessageBoxForm" ? (string)Field(f, "msgbox_text")
-                    : string.Join("\r\n", All(f).OfType<Label>().Select(l => l.Text));
-                string reply = Answers.Where(a => text.Contains(a.Key)).Select(a => a.Value).FirstOrDefault();
-                object dialog = f.GetType().Name == "DialogForm" ? Field(f, "owner") : null;
+                // a box that the print worker shows runs on its own thread: answer it there
+                if (f.InvokeRequired) f.BeginInvoke((MethodInvoker)(() => AnswerBox(f)));
+                else AnswerBox(f);
+            }
+        }
+
+        void AnswerBox(Form f)
+        {
+            List<Button> buttons = All(f).OfType<Button>().ToList();
+            bool messageBox = f.GetType().Name == "MessageBoxForm";
+            if (f.Tag as string == "answered" || !f.Visible || (messageBox && buttons.Count == 0)) return;
+            f.Tag = "answered";
+            string text = messageBox ? (string)Field(f, "msgbox_text") : string.Join("\r\n", All(f).OfType<Label>().Select(l => l.Text));
+            object dialog = f.GetType().Name == "DialogForm" ? Field(f, "owner") : null;
+            string reply;
+            lock (Boxes)
+            {
                 Boxes.Add(f.Text + "|" + (dialog != null ? dialog.GetType().Name : text));
-                f.Tag = "answered";
-                if (dialog is FolderBrowserDialog)
-                {
-                    ((FolderBrowserDialog)dialog).SelectedPath = reply ?? "";
-                    ((Button)Field(dialog, reply == null ? "cancelButton" : "okButton")).PerformClick();
-                }
-                else if (dialog is FileDialog)
-                {
-                    reply = Answers.Where(a => a.Key == dialog.GetType().Name).Select(a => a.Value).FirstOrDefault();
-                    ((ComboBox)Field(dialog, "fileNameComboBox")).Text = reply ?? "";
-                    ((Button)Field(dialog, reply == null ? "cancelButton" : "openSaveButton")).PerformClick();
-                }
-                else
-                {
-                    List<Button> buttons = All(f).OfType<Button>().ToList();
-                    if (buttons.Count == 0) { f.Close(); continue; }
-                    Button b = buttons.FirstOrDefault(x => x.Text == reply)
-                        ?? buttons.FirstOrDefault(x => x.Text == "OK" || x.Text == "Yes" || x.Text == "不更改") ?? buttons.First();
-                    b.PerformClick();
-                }
+                reply = Answers.Where(a => (dialog is FileDialog ? a.Key == dialog.GetType().Name : text.Contains(a.Key)))
+                    .Select(a => a.Value).FirstOrDefault();
+            }
+            if (dialog is FolderBrowserDialog)
+            {
+                ((FolderBrowserDialog)dialog).SelectedPath = reply ?? "";
+                ((Button)Field(dialog, reply == null ? "cancelButton" : "okButton")).PerformClick();
+            }
+            else if (dialog is FileDialog)
+            {
+                ((ComboBox)Field(dialog, "fileNameComboBox")).Text = reply ?? "";
+                ((Button)Field(dialog, reply == null ? "cancelButton" : "openSaveButton")).PerformClick();
+            }
+            else if (buttons.Count == 0)
+            {
+                f.Close();
+            }
+            else
+            {
+                Button b = buttons.FirstOrDefault(x => x.Text == reply)
+                    ?? buttons.FirstOrDefault(x => x.Text == "OK" || x.Text == "Yes" || x.Text == "不更改") ?? buttons.First();
+                b.PerformClick();
             }
         }
 
         /// <summary>Boxes whose text contains part.</summary>
         public List<string> BoxesWith(string part)
         {
-            return OnUi(() => Boxes.Where(b => b.Contains(part)).ToList());
+            lock (Boxes) return Boxes.Where(b => b.Contains(part)).ToList();
         }
 
         static IEnumerable<Control> All(Control c)
