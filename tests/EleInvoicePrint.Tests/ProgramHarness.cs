@@ -226,6 +226,12 @@ namespace EleInvoicePrint.Tests
             return OnUi(() => ((Control)Field(Form, control)).Text);
         }
 
+        /// <summary>Changes a control of Form1 on the UI thread, as a user would.</summary>
+        public void Set<T>(string control, Action<T> set) where T : Control
+        {
+            OnUi(() => set((T)Field(Form, control)));
+        }
+
         public void SetText(string control, string text)
         {
             OnUi(() => ((Control)Field(Form, control)).Text = text);

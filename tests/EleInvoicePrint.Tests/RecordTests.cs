@@ -45,11 +45,6 @@ namespace EleInvoicePrint.Tests
             return new AccessHelp().GetTabAllRecord(app.Form.DbFileFullName, app.Form.DbPsw, "record").Tables[0].Rows.Count;
         }
 
-        static void Set<T>(ProgramHarness app, string control, Action<T> set) where T : Control
-        {
-            ProgramHarness.OnUi(() => set((T)ProgramHarness.Field(app.Form, control)));
-        }
-
         [Fact]
         public void Query_All_ByNumber_ByPlate_ByDateRanges_AndReset()
         {
@@ -72,20 +67,20 @@ namespace EleInvoicePrint.Tests
                 // the start box opens its date picker; the picked date comes back into the box
                 app.Raise("qry_ksrq_tb", "MouseClick");
                 Assert.True(app.Get<DateTimePicker>("dateTimePicker1").Visible);
-                Set<DateTimePicker>(app, "dateTimePicker1", d => d.Value = new DateTime(2026, 3, 5));
+                app.Set<DateTimePicker>("dateTimePicker1", d => d.Value = new DateTime(2026, 3, 5));
                 app.Raise("dateTimePicker1", "CloseUp");
                 Assert.Equal("2026-03-05", app.OnUiText("qry_ksrq_tb"));
                 Assert.False(app.Get<DateTimePicker>("dateTimePicker1").Visible);
-                Set<CheckBox>(app, "SelInputDate_cb", c => c.Checked = true);
+                app.Set<CheckBox>("SelInputDate_cb", c => c.Checked = true);
                 app.Raise("button21", "Click");
                 Assert.Single(app.BoxesWith("请指定查询截至日期"));
                 app.Raise("qry_jsrq_tb", "MouseClick");
-                Set<DateTimePicker>(app, "dateTimePicker2", d => d.Value = new DateTime(2026, 3, 7));
+                app.Set<DateTimePicker>("dateTimePicker2", d => d.Value = new DateTime(2026, 3, 7));
                 app.Raise("dateTimePicker2", "CloseUp");
                 app.Raise("button21", "Click");
                 Assert.Equal(new[] { "30000001", "30000002" }, Shown(app));   // both end days included
 
-                Set<CheckBox>(app, "SelInvoDate_cb", c => c.Checked = true);
+                app.Set<CheckBox>("SelInvoDate_cb", c => c.Checked = true);
                 app.Raise("SelInvoDate_cb", "MouseClick");
                 Assert.False(app.Get<CheckBox>("SelInputDate_cb").Checked);
                 app.SetText("qry_ksrq_tb", "2026-03-03");

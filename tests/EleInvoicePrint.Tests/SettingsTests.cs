@@ -21,11 +21,6 @@ namespace EleInvoicePrint.Tests
             return ProgramHarness.OnUi(() => app.Get<ListBox>("listBox2").Items.Cast<string>().ToArray());
         }
 
-        static void Set<T>(ProgramHarness app, string control, System.Action<T> set) where T : Control
-        {
-            ProgramHarness.OnUi(() => set((T)ProgramHarness.Field(app.Form, control)));
-        }
-
         [Fact]
         public void ExportFields_AddOne_AddAll_Remove_Clear_KeptAcrossStarts()
         {
@@ -33,7 +28,7 @@ namespace EleInvoicePrint.Tests
             using (ProgramHarness app = new ProgramHarness().Start())
             {
                 Assert.Empty(Chosen(app));
-                Set<ListBox>(app, "listBox1", l => l.SelectedIndex = 2);
+                app.Set<ListBox>("listBox1", l => l.SelectedIndex = 2);
                 app.Raise("button13", "Click");
                 Assert.Equal(new[] { "发票号码" }, Chosen(app));
                 Assert.Equal(new[] { "发票号码" }, Ini());
@@ -44,7 +39,7 @@ namespace EleInvoicePrint.Tests
                 Assert.Equal(Chosen(app), Ini());
                 app.Raise("button14", "Click");
                 Assert.Single(app.BoxesWith("请先选中要移除的对象"));
-                Set<ListBox>(app, "listBox2", l => l.SelectedItem = "税额");
+                app.Set<ListBox>("listBox2", l => l.SelectedItem = "税额");
                 app.Raise("button14", "Click");
                 Assert.Equal(16, Ini().Length);
                 Assert.DoesNotContain("税额", Ini());
@@ -87,21 +82,21 @@ namespace EleInvoicePrint.Tests
             string paper;
             using (ProgramHarness app = new ProgramHarness().Start())
             {
-                Set<RadioButton>(app, "radioButton2", r => r.Checked = true);
+                app.Set<RadioButton>("radioButton2", r => r.Checked = true);
                 app.Raise("radioButton2", "MouseClick", () => Cfg("FucSel") == "PdfPrint");
                 Assert.True(app.Get<Button>("button1").Enabled);
                 Assert.False(app.Get<Button>("button10").Enabled);
-                Set<CheckBox>(app, "SelRenameInvoFile_cb", c => c.Checked = true);
-                Set<RadioButton>(app, "radioButton4", r => r.Checked = true);
-                Set<CheckBox>(app, "PrintNoTaxInvo_cb", c => c.Checked = true);
-                Set<CheckBox>(app, "FindNoTaxInvo_cb", c => c.Checked = true);
+                app.Set<CheckBox>("SelRenameInvoFile_cb", c => c.Checked = true);
+                app.Set<RadioButton>("radioButton4", r => r.Checked = true);
+                app.Set<CheckBox>("PrintNoTaxInvo_cb", c => c.Checked = true);
+                app.Set<CheckBox>("FindNoTaxInvo_cb", c => c.Checked = true);
                 app.Raise("SelRenameInvoFile_cb", "MouseClick", () => Cfg("RenamePdfWay") == "VehAndInvoNo");
                 Assert.Equal("True", Cfg("RenamePdfEn"));
                 Assert.Equal("True", Cfg("OnlyPrintNoTaxInvo"));
                 Assert.Equal("True", Cfg("FindNoTaxInvo"));
-                Set<ComboBox>(app, "comboBox2", c => c.SelectedIndex = 4);
-                Set<ComboBox>(app, "comboBox4", c => c.SelectedIndex = 1);
-                Set<ComboBox>(app, "comboBox3", c => c.SelectedIndex = c.Items.Count - 1);
+                app.Set<ComboBox>("comboBox2", c => c.SelectedIndex = 4);
+                app.Set<ComboBox>("comboBox4", c => c.SelectedIndex = 1);
+                app.Set<ComboBox>("comboBox3", c => c.SelectedIndex = c.Items.Count - 1);
                 paper = app.OnUiText("comboBox3");
                 Assert.Equal("每张6页", Cfg("PageLayout"));
                 Assert.Equal("灰度打印", Cfg("PrintColor"));
@@ -130,7 +125,7 @@ namespace EleInvoicePrint.Tests
             {
                 TabControl tabs = app.Get<TabControl>("tabControl1");
                 TabPage company = app.Get<TabPage>("gsxxSetPage");
-                Set<CheckBox>(app, "CheckFpGfxx_cb", c => c.Checked = true);
+                app.Set<CheckBox>("CheckFpGfxx_cb", c => c.Checked = true);
                 app.Raise("CheckFpGfxx_cb", "MouseClick");
                 Assert.Single(app.BoxesWith("请先设定公司信息"));
                 Assert.Same(company, ProgramHarness.OnUi(() => tabs.SelectedTab));
@@ -146,24 +141,24 @@ namespace EleInvoicePrint.Tests
                 Assert.True(app.Get<CheckBox>("CheckFpGfxx_cb").Checked);
 
                 // unticked: "N"; ticked again, the box asks 不更改 / 更改 / 取消
-                Set<CheckBox>(app, "CheckFpGfxx_cb", c => c.Checked = false);
+                app.Set<CheckBox>("CheckFpGfxx_cb", c => c.Checked = false);
                 app.Raise("CheckFpGfxx_cb", "MouseClick");
                 Assert.Equal("N", Cfg("CheckBuyerMsg"));
                 app.Answer("请核对软件当前设定的公司/单位信息", "更改");
-                Set<CheckBox>(app, "CheckFpGfxx_cb", c => c.Checked = true);
+                app.Set<CheckBox>("CheckFpGfxx_cb", c => c.Checked = true);
                 app.Raise("CheckFpGfxx_cb", "MouseClick");
                 Assert.False(app.Get<CheckBox>("CheckFpGfxx_cb").Checked);
                 Assert.Same(company, ProgramHarness.OnUi(() => tabs.SelectedTab));
-                Set<TabControl>(app, "tabControl1", t => t.SelectedIndex = 0);   // leaving the tab hides it
+                app.Set<TabControl>("tabControl1", t => t.SelectedIndex = 0);   // leaving the tab hides it
                 Assert.Null(ProgramHarness.OnUi(() => company.Parent));
                 app.Answer("请核对软件当前设定的公司/单位信息", "取消");
-                Set<CheckBox>(app, "CheckFpGfxx_cb", c => c.Checked = true);
+                app.Set<CheckBox>("CheckFpGfxx_cb", c => c.Checked = true);
                 app.Raise("CheckFpGfxx_cb", "MouseClick");
                 Assert.False(app.Get<CheckBox>("CheckFpGfxx_cb").Checked);
                 Assert.Null(ProgramHarness.OnUi(() => company.Parent));
                 Assert.Equal("N", Cfg("CheckBuyerMsg"));
                 app.Answer("请核对软件当前设定的公司/单位信息", "不更改");
-                Set<CheckBox>(app, "CheckFpGfxx_cb", c => c.Checked = true);
+                app.Set<CheckBox>("CheckFpGfxx_cb", c => c.Checked = true);
                 app.Raise("CheckFpGfxx_cb", "MouseClick");
                 Assert.True(app.Get<CheckBox>("CheckFpGfxx_cb").Checked);
                 Assert.Equal("Y", Cfg("CheckBuyerMsg"));
