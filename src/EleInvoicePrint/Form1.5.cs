@@ -579,9 +579,10 @@ namespace EleInvoicePrint
                 MessageBox.Show("设定成功！", "提示",
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
                 // Setting Parent to null hides the tab from tabControl1, and assigning tabControl1
-                // as Parent shows it again.
-                gsxxSetPage.Parent = null;
+                // as Parent shows it again. softSetPage is selected first: a selected page that is
+                // removed leaves Mono's TabControl painting with its old index.
                 tabControl1.SelectedTab = softSetPage;
+                gsxxSetPage.Parent = null;
                 CheckFpGfxx_cb.Checked = true;
             }
             else

@@ -133,11 +133,13 @@ namespace EleInvoicePrint.Tests
                 Assert.Single(app.BoxesWith("购方名称和税号不能为空"));
                 app.SetText("BuyerName_tb", "北京测试科技有限公司");
                 app.SetText("BuyerTaxNo_tb", "91110108MA00000001");
+                app.Set<Button>("button2", b => b.Focus());   // pressed as a user does: the page being hidden holds the focus
                 app.Raise("button2", "Click");
                 Assert.Equal("北京测试科技有限公司", Cfg("BuyerName"));
                 Assert.Equal("91110108MA00000001", Cfg("BuyerTaxNo"));
                 Assert.Equal("Y", Cfg("CheckBuyerMsg"));
                 Assert.Null(ProgramHarness.OnUi(() => company.Parent));
+                Assert.Same(app.Get<TabPage>("softSetPage"), ProgramHarness.OnUi(() => tabs.SelectedTab));
                 Assert.True(app.Get<CheckBox>("CheckFpGfxx_cb").Checked);
 
                 // unticked: "N"; ticked again, the box asks 不更改 / 更改 / 取消
