@@ -64,12 +64,13 @@ namespace EleInvoicePrint
                 if (GetInvoInfoBgWorker.CancellationPending)
                 {
                     e.Cancel = true;
-                    // On cancel with rows pending, the export is only flagged. The flag is acted
-                    // on only if a later progress report carries it.
+                    // On cancel with rows pending, one more progress report carries the export
+                    // flag, so the rows done are written to the report.
                     if (!fExportToExcelOk && ExcelRowCnt > 1)
                     {
                         getInvoiceInfo.fExportToExcel = true;
                         getInvoiceInfo.ExcelName = ExcelReportName;
+                        this.GetInvoInfoBgWorker.ReportProgress(ProcfileCnt, (object)getInvoiceInfo);
                     }
                     return;
                 }

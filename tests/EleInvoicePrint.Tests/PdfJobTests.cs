@@ -196,6 +196,10 @@ namespace EleInvoicePrint.Tests
                 Assert.Single(app.BoxesWith("当前正在执行批量提取ETC电子发票内容！\r\n确定停止吗"));
                 int left = Directory.GetFiles(pdf, "*.pdf").Length;
                 Assert.InRange(left, 1, 7);
+                // the invoices done before the stop are counted, and all of them are in the report
+                Assert.Single(app.BoxesWith("已成功汇总" + (8 - left) + "张ETC电子发票"));
+                string xls = Directory.GetFiles(Path.Combine(ProgramHarness.BaseDir, "Report"), "report*.xls").Single();
+                using (FileStream fs = File.OpenRead(xls)) Assert.Equal(8 - left, new HSSFWorkbook(fs).GetSheetAt(0).LastRowNum);
                 Assert.True(app.Get<Button>("button10").Enabled);
 
                 string first = Directory.GetFiles(pdf, "*.pdf")[0];
