@@ -170,7 +170,8 @@ namespace EleInvoicePrint
         private void dateTimePicker1_CloseUp(object sender, EventArgs e)
         {
             // The picker's display text is copied as is, and that text later becomes the range
-            // start passed to the query.
+            // start passed to the query. Mono's picker never raises CloseUp, so the window also
+            // runs this when its calendar opens (LostFocus) and when a day is chosen (ValueChanged).
             qry_ksrq_tb.Text = dateTimePicker1.Text;
             dateTimePicker1.Visible = false;
             qry_ksrq_tb.Visible = true;

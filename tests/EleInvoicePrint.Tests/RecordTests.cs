@@ -65,10 +65,10 @@ namespace EleInvoicePrint.Tests
                 app.Raise("button22", "Click");
 
                 // the start box opens its date picker; the picked date comes back into the box
+                // (Mono raises no CloseUp: a day chosen in the calendar changes the value)
                 app.Raise("qry_ksrq_tb", "MouseClick");
                 Assert.True(app.Get<DateTimePicker>("dateTimePicker1").Visible);
                 app.Set<DateTimePicker>("dateTimePicker1", d => d.Value = new DateTime(2026, 3, 5));
-                app.Raise("dateTimePicker1", "CloseUp");
                 Assert.Equal("2026-03-05", app.OnUiText("qry_ksrq_tb"));
                 Assert.False(app.Get<DateTimePicker>("dateTimePicker1").Visible);
                 app.Set<CheckBox>("SelInputDate_cb", c => c.Checked = true);
@@ -76,7 +76,6 @@ namespace EleInvoicePrint.Tests
                 Assert.Single(app.BoxesWith("请指定查询截至日期"));
                 app.Raise("qry_jsrq_tb", "MouseClick");
                 app.Set<DateTimePicker>("dateTimePicker2", d => d.Value = new DateTime(2026, 3, 7));
-                app.Raise("dateTimePicker2", "CloseUp");
                 app.Raise("button21", "Click");
                 Assert.Equal(new[] { "30000001", "30000002" }, Shown(app));   // both end days included
 
@@ -89,6 +88,12 @@ namespace EleInvoicePrint.Tests
                 Assert.Equal(new[] { "30000002", "30000003" }, Shown(app));
 
                 app.Raise("button22", "Click");
+                Assert.Equal("", app.OnUiText("qry_ksrq_tb") + app.OnUiText("qry_jsrq_tb"));
+                // the calendar opens on the day last chosen; choosing that day again changes no value
+                app.Raise("qry_jsrq_tb", "MouseClick");
+                app.Raise("dateTimePicker2", "LostFocus");
+                Assert.Equal("2026-03-07", app.OnUiText("qry_jsrq_tb"));
+                Assert.True(app.Get<TextBox>("qry_jsrq_tb").Visible);
                 app.SetText("textBox11", "99999999");
                 app.Raise("button21", "Click");
                 Assert.Single(app.BoxesWith("未查询到匹配的记录"));
