@@ -66,8 +66,10 @@ namespace EleInvoicePrint
                 AccessMultItems FaccessMultItems = new AccessMultItems();
                 int aaa = dataGridView1.SelectedRows.Count;
                 int delNum = 0;
-                // The count is fixed before the loop, and each pass takes SelectedRows[0], because
-                // removing a row shrinks the selection.
+                // The selected rows are taken before the loop: removing a row changes SelectedRows,
+                // and under Mono its first entry is then not the next selected row.
+                DataGridViewRow[] selRows = new DataGridViewRow[aaa];
+                dataGridView1.SelectedRows.CopyTo(selRows, 0);
                 while (aaa > 0)
                 {
                     aaa--;
@@ -75,13 +77,14 @@ namespace EleInvoicePrint
                     FaccessMultItems.name = "InvoiceNo";
                     // Cells[1] is taken as the invoice number. Deletion matches on that number, so
                     // every record sharing it is removed.
-                    FaccessMultItems.val = dataGridView1.SelectedRows[0].Cells[1].Value.ToString().Trim();
+                    FaccessMultItems.val = selRows[aaa].Cells[1].Value.ToString().Trim();
                     FaccessMultItems.fFuzzyQuery = false;
                     //提交删除
                     if (myAccessHelp.MultCondDelTabRecord(DbFileFullName, DbPsw, "record", new AccessMultItems[] { FaccessMultItems }))
                     {
-                        // The grid row is removed only after the database delete reports success.
-                        dataGridView1.Rows.RemoveAt(dataGridView1.SelectedRows[0].Index);
+                        // The grid row is removed only after the database delete reports success,
+                        // through its row in the bound view, which also keeps Mono's grid in step.
+                        ((System.Data.DataRowView)selRows[aaa].DataBoundItem).Delete();
                         delNum++;
                     }
                 }

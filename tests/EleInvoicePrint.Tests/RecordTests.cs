@@ -143,10 +143,12 @@ namespace EleInvoicePrint.Tests
         }
 
         [Fact]
-        public void Delete_TheSelectedRow_ThenAllRows()
+        public void Delete_TheSelectedRows_ThenAllRows()
         {
             using (ProgramHarness app = StartWithRecords())
             {
+                new AccessHelp().InsertNewVals(app.Form.DbFileFullName, app.Form.DbPsw, "record", new[] {
+                    new AccessItem { name = "InvoiceNo", val = "30000004" }, new AccessItem { name = "VehNo", val = "京C33333" } });
                 app.Raise("button24", "Click");
                 Assert.Single(app.BoxesWith("请查询后再删除"));
                 app.Raise("button21", "Click");
@@ -154,14 +156,14 @@ namespace EleInvoicePrint.Tests
                 {
                     DataGridView grid = app.Get<DataGridView>("dataGridView1");
                     grid.ClearSelection();
-                    grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["InvoiceNo"].Value.ToString() == "30000002").Selected = true;
+                    foreach (DataGridViewRow r in grid.Rows)
+                        r.Selected = r.Cells["InvoiceNo"].Value.ToString() == "30000001" || r.Cells["InvoiceNo"].Value.ToString() == "30000003";
                 });
                 app.Raise("button24", "Click");
-                Assert.Single(app.BoxesWith("已成功删除1条记录"));
-                // (Mono's grid drops a row from its view, not always the selected one; the records are right)
-                Assert.Equal(2, ProgramHarness.OnUi(() => app.Get<DataGridView>("dataGridView1").Rows.Count));
-                Assert.Equal(new object[] { "30000001", "30000003" }, new AccessHelp().GetTabAllRecord(app.Form.DbFileFullName,
-                    app.Form.DbPsw, "record").Tables[0].Rows.Cast<DataRow>().Select(r => r["InvoiceNo"]));
+                Assert.Single(app.BoxesWith("已成功删除2条记录"));
+                Assert.Equal(new[] { "30000002", "30000004" }, Shown(app));
+                Assert.Equal(new object[] { "30000002", "30000004" }, new AccessHelp().GetTabAllRecord(app.Form.DbFileFullName,
+                    app.Form.DbPsw, "record").Tables[0].Rows.Cast<DataRow>().Select(r => r["InvoiceNo"]).OrderBy(n => n));
                 app.Raise("button21", "Click");
                 ProgramHarness.OnUi(() => app.Get<DataGridView>("dataGridView1").SelectAll());
                 app.Raise("button24", "Click");
