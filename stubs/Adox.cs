@@ -126,7 +126,6 @@ namespace ADODB
     {
         string ConnectionString { get; }
         void Open(string ConnectionString = "", string UserID = "", string Password = "", int Options = -1);
-        void Close();
     }
 
     // Holds only the connection string: every statement opens and closes its own SQLite
@@ -143,11 +142,6 @@ namespace ADODB
                 throw new FileNotFoundException("Could not find file '" + path + "'.", path);
             }
             this.ConnectionString = ConnectionString;
-        }
-
-        public void Close()
-        {
-            ConnectionString = null;
         }
     }
 }

@@ -9,10 +9,6 @@ namespace DemoQrCode
     /// </summary>
     public class BarcodeHelper
     {
-        public BarcodeHelper()
-        {
-        }
-
         /// <summary>
         /// 生成二维码图片
         /// </summary>

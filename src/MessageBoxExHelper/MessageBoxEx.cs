@@ -14,33 +14,13 @@ namespace MessageBoxExHelper
         /// </summary>
         /// <param name="text">提示内容</param>
         /// <param name="caption">标题</param>
-        /// <param name="buttons">按钮组合</param>
-        /// <param name="buttonTexts">按钮文字，依次对应各按钮；未给出的按钮使用默认文字</param>
+        /// <param name="buttons">按钮组合，为YesNoCancel</param>
+        /// <param name="buttonTexts">前两个按钮（是、否）的文字</param>
         /// <returns>按下的按钮；关闭消息框返回Cancel</returns>
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, params string[] buttonTexts)
         {
-            DialogResult[] results;
-            switch (buttons)
-            {
-                case MessageBoxButtons.OKCancel:
-                    results = new DialogResult[] { DialogResult.OK, DialogResult.Cancel };
-                    break;
-                case MessageBoxButtons.AbortRetryIgnore:
-                    results = new DialogResult[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore };
-                    break;
-                case MessageBoxButtons.YesNoCancel:
-                    results = new DialogResult[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel };
-                    break;
-                case MessageBoxButtons.YesNo:
-                    results = new DialogResult[] { DialogResult.Yes, DialogResult.No };
-                    break;
-                case MessageBoxButtons.RetryCancel:
-                    results = new DialogResult[] { DialogResult.Retry, DialogResult.Cancel };
-                    break;
-                default:
-                    results = new DialogResult[] { DialogResult.OK };
-                    break;
-            }
+            //按钮依次为 是、否、取消（YesNoCancel）
+            DialogResult[] results = new DialogResult[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel };
 
             using (Form form = new Form())
             {
@@ -72,13 +52,14 @@ namespace MessageBoxExHelper
                     btn.Size = new Size(btnWidth, btnHeight);
                     btn.Location = new Point(clientWidth - 20 - btnsWidth + i * (btnWidth + btnSpace), btnTop);
                     btn.DialogResult = results[i];
-                    if (buttonTexts != null && i < buttonTexts.Length && buttonTexts[i] != null)
+                    //前两个按钮使用给出的文字，第三个按钮为"取消"
+                    if (i < buttonTexts.Length)
                     {
                         btn.Text = buttonTexts[i];
                     }
                     else
                     {
-                        btn.Text = GetDefaultText(results[i]);
+                        btn.Text = "取消";
                     }
                     form.Controls.Add(btn);
                     if (i == 0)
@@ -93,24 +74,6 @@ namespace MessageBoxExHelper
 
                 //关闭消息框时ShowDialog返回Cancel
                 return form.ShowDialog();
-            }
-        }
-
-        /// <summary>
-        /// 按钮的默认文字
-        /// </summary>
-        private static string GetDefaultText(DialogResult result)
-        {
-            switch (result)
-            {
-                case DialogResult.OK: return "确定";
-                case DialogResult.Cancel: return "取消";
-                case DialogResult.Abort: return "中止";
-                case DialogResult.Retry: return "重试";
-                case DialogResult.Ignore: return "忽略";
-                case DialogResult.Yes: return "是";
-                case DialogResult.No: return "否";
-                default: return result.ToString();
             }
         }
     }

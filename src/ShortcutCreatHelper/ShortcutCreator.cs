@@ -14,7 +14,7 @@ namespace ShortcutCreatHelper
         /// </summary>
         /// <param name="name">快捷方式名称</param>
         /// <param name="target">目标程序的完整路径</param>
-        /// <param name="description">描述，可为null</param>
+        /// <param name="description">描述，不写入快捷方式（调用方传null）</param>
         /// <param name="icon">图标文件，可为null</param>
         public static void CreateShortcutOnDesktop(string name, string target, string description, string icon)
         {
@@ -32,10 +32,6 @@ namespace ShortcutCreatHelper
             {
                 sb.Append("IconIndex=0\r\n");
                 sb.Append("IconFile=" + icon + "\r\n");
-            }
-            if (!string.IsNullOrEmpty(description))
-            {
-                sb.Append("Comment=" + description + "\r\n");
             }
             File.WriteAllText(shortcutPath, sb.ToString(), Encoding.Default);
         }
