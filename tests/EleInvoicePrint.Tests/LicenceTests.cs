@@ -66,6 +66,8 @@ namespace EleInvoicePrint.Tests
                 app.Raise("button17", "Click");
                 Assert.Equal("000000FF00000001", app.OnUiText("textBox6"));
             }
+            // the key's HID capabilities: 5 shorts, 17 reserved, 10 counts, as the native structure
+            Assert.Equal(64, System.Runtime.InteropServices.Marshal.SizeOf(typeof(SoftKeyYT88Helper.HIDP_CAPS)));
         }
 
         [Fact]
