@@ -126,10 +126,11 @@ namespace ADODB
     {
         string ConnectionString { get; }
         void Open(string ConnectionString = "", string UserID = "", string Password = "", int Options = -1);
+        void Close();
     }
 
     // Holds only the connection string: every statement opens and closes its own SQLite
-    // connection, so nothing keeps the file open (the program never closes this connection).
+    // connection, so nothing keeps the file open; Close forgets the string.
     public class ConnectionClass : Connection
     {
         public string ConnectionString { get; private set; }
@@ -142,6 +143,11 @@ namespace ADODB
                 throw new FileNotFoundException("Could not find file '" + path + "'.", path);
             }
             this.ConnectionString = ConnectionString;
+        }
+
+        public void Close()
+        {
+            ConnectionString = null;
         }
     }
 }

@@ -43,6 +43,8 @@ namespace AccessHelper
                      // psw or opening fails.
                      string connStr = ConnPrefix + filePath + ";Jet OLEDB:Database Password="+psw + ConnSuffix;
                      cat.Create(connStr);
+                     // Create leaves the catalog connected to the new file; closing it releases the file.
+                     ((ADODB.Connection)cat.ActiveConnection).Close();
                  }
                  catch (Exception err)
                  {
@@ -104,6 +106,8 @@ namespace AccessHelper
                    ADODB.Connection cn = new
                    ADODB.ConnectionClass();
                    cn.Open(connString, null, null, (int)ADODB.ConnectOptionEnum.adConnectUnspecified);
+                   try
+                   {
                    Catalog catalog = new Catalog();
                    catalog.ActiveConnection = cn;
 
@@ -123,6 +127,12 @@ namespace AccessHelper
 
                    catalog.Tables.Append(newTable);
                    fRet = true;
+                   }
+                   finally
+                   {
+                       // The connection is closed also when Append throws, so the file is not kept open.
+                       cn.Close();
+                   }
                }
 
            }
@@ -480,9 +490,8 @@ namespace AccessHelper
 
             OleDbCommand oleComm = oleConn.CreateCommand();
 
-            // An open failure is only reported. Execution then continues, and Fill opens the
-            // connection again itself, so a bad password or file may surface as an uncaught
-            // exception from Fill.
+            // An open failure (a bad password or file) is reported, and null is returned as for a
+            // missing file. A Fill that throws still closes the connection.
             try
             {
                 oleConn.Open();
@@ -490,10 +499,12 @@ namespace AccessHelper
              catch (Exception ex)
              {
                  System.Windows.Forms.MessageBox.Show("数据库操作出错！\r\n" + ex.Message, "错误提示");
+                 return null;
              }
 
             
 
+            try
             {
                 myComm.Connection = oleConn;
                 myComm.CommandType = CommandType.Text;
@@ -505,11 +516,14 @@ namespace AccessHelper
                 myDB.Fill(myDs);
 
             }
+            finally
+            {
             oleConn.Close();
             oleConn.Dispose();
             myDB.Dispose();
             oleComm.Dispose();
             myComm.Dispose();
+            }
 
             return myDs;
         }
@@ -587,8 +601,10 @@ namespace AccessHelper
                  catch (Exception ex)
                  {
                      System.Windows.Forms.MessageBox.Show("数据库操作出错！\r\n" + ex.Message, "错误提示");
+                     return null;
                  }
 
+                try
                 {
                     myComm.Connection = oleConn;
                     myComm.CommandType = CommandType.Text;
@@ -603,6 +619,11 @@ namespace AccessHelper
                     myDB.SelectCommand = myComm;
                     myDB.Fill(myDs);
 
+                }
+                finally
+                {
+                    // Closed also when Fill throws; closing again below does no harm.
+                    oleConn.Close();
                 }
                 oleComm.Dispose();
                 
@@ -744,8 +765,8 @@ namespace AccessHelper
         }
 
         /// <summary>
-        /// Returns every row of TabName, or null if the file is missing. A failure to open is
-        /// handled the same way as in AccurateGetTabOneRecord.
+        /// Returns every row of TabName, or null if the file is missing or cannot be opened. A
+        /// failure to open is handled the same way as in AccurateGetTabOneRecord.
         /// </summary>
         public System.Data.DataSet GetTabAllRecord(string fileName,string psw, string TabName)
         {
@@ -769,8 +790,10 @@ namespace AccessHelper
              catch (Exception ex)
              {
                  System.Windows.Forms.MessageBox.Show("数据库操作出错！\r\n" + ex.Message, "错误提示");
+                 return null;
              }
 
+            try
             {
                 myComm.Connection = oleConn;
                 myComm.CommandType = CommandType.Text;
@@ -782,11 +805,14 @@ namespace AccessHelper
                 myDB.Fill(myDs);
 
             }
+            finally
+            {
             oleConn.Close();
             oleConn.Dispose();
             myDB.Dispose();
             oleComm.Dispose();
             myComm.Dispose();
+            }
 
             return myDs;
         }
