@@ -24,6 +24,8 @@ namespace ExcelHelper
     {
         static public HSSFWorkbook obook;
         static public ISheet osheet;
+        // The plain style that SetValue2 gives the cells it creates, one per workbook.
+        static HSSFCellStyle ostyle;
 
         /// <summary>
         /// The two flags combine to 66: open for read and write without denying other sharers. The
@@ -36,8 +38,9 @@ namespace ExcelHelper
         /// </summary>
         public readonly IntPtr HFILE_ERROR = new IntPtr(-1);
 
+        // HFILE is a 32-bit int: returned as IntPtr, -1 would not be sign-extended in a 64-bit process.
         [DllImport("kernel32.dll")]
-        public static extern IntPtr _lopen(string lpPathName, int iReadWrite);
+        public static extern int _lopen(string lpPathName, int iReadWrite);
 
         [DllImport("kernel32.dll")]
         public static extern bool CloseHandle(IntPtr hObject);
@@ -46,14 +49,14 @@ namespace ExcelHelper
         {
             obook = new HSSFWorkbook();
             osheet = obook.CreateSheet("sheet1");
+            ostyle = (HSSFCellStyle)obook.CreateCellStyle();
         }
 
         //行 列 合并
         public void Merge(int r1,int c1,int r2,int c2)
         {
-            // CellRangeAddress takes (firstRow, lastRow, firstCol, lastCol). The arguments are
-            // passed in that order, so c1 is used as the last row and r2 as the first column.
-            osheet.AddMergedRegion(new CellRangeAddress(r1,c1,r2,c2));
+            // CellRangeAddress takes (firstRow, lastRow, firstCol, lastCol).
+            osheet.AddMergedRegion(new CellRangeAddress(r1,r2,c1,c2));
         }
 
         //写入/读取EXCEL时，数据的格式大都是不统一的。用GetCell获得单元格后，对于日期与数值型数据要用cell.DateCellValue与 cell.NumericCellValue，但是如果源excel中的日期或数值的格式不是定义过的，直接采用这两个属性有可能会报出异常。 
@@ -64,9 +67,9 @@ namespace ExcelHelper
                 return;
             else
             {
-                // A new style object is added to the workbook on every call. Newly created cells
-                // share it.
-                HSSFCellStyle tcst = (HSSFCellStyle)obook.CreateCellStyle();
+                // Newly created cells share the workbook's one plain style, so many calls do not
+                // pass the workbook's limit on styles.
+                HSSFCellStyle tcst = ostyle;
                 // LastRowNum is the 0-based index of the last row. Rows below it can still be
                 // missing, and GetRow then returns null.
                 if (r <= osheet.LastRowNum)
@@ -231,18 +234,18 @@ namespace ExcelHelper
        //标题的对齐方式 char:C L R 
         public void SetCellAlignment(int r, int c, char align)
         {
-            // This changes the cell's style object in place. Every cell that shares that style,
-            // such as all cells created by one SetValue call, changes with it. Any char other than
-            // C, L or R leaves the alignment as it was.
+            // The cell gets a copy of its style, so cells that share the style keep their
+            // alignment. Any char other than C, L or R leaves the alignment as it was.
             if (r <= osheet.LastRowNum)
             {
                 HSSFRow rows = (HSSFRow)osheet.GetRow(r);
                 //如果r行存在进行操作
 
-                if (rows != null && c <= rows.LastCellNum)
+                if (rows != null && c < rows.LastCellNum)
                 {
                     HSSFCell cel = (HSSFCell)rows.GetCell(c);
-                    HSSFCellStyle cellStyle = (HSSFCellStyle)cel.CellStyle;
+                    HSSFCellStyle cellStyle = (HSSFCellStyle)obook.CreateCellStyle();
+                    cellStyle.CloneStyleFrom(cel.CellStyle);
 
                     //添加居中对齐格式
                     if (align == 'C')
@@ -275,16 +278,17 @@ namespace ExcelHelper
         {
             // Only 'B' and 'I' affect the face. Colors outside R, B, G, Y, P, O and W keep the
             // font's default color. A size of 0 or less leaves the height unset. Each call adds a
-            // font to the workbook and changes the shared style in place.
+            // font to the workbook and gives the cell a copy of its style, as SetCellAlignment does.
             if (r <= osheet.LastRowNum)
             {
                 HSSFRow rows = (HSSFRow)osheet.GetRow(r);
                 //如果r行存在进行操作
 
-                if (rows != null && c <= rows.LastCellNum)
+                if (rows != null && c < rows.LastCellNum)
                 {
                     HSSFCell cel = (HSSFCell)rows.GetCell(c);
-                    HSSFCellStyle cellStyle = (HSSFCellStyle)cel.CellStyle;
+                    HSSFCellStyle cellStyle = (HSSFCellStyle)obook.CreateCellStyle();
+                    cellStyle.CloneStyleFrom(cel.CellStyle);
                     HSSFFont userFont = (HSSFFont)obook.CreateFont();
 
                     //字体大小
@@ -341,10 +345,10 @@ namespace ExcelHelper
         public bool ExportToExcel(string path)
         {
             // Errors are shown in a message box and reported as false. No exception reaches the
-            // caller.
+            // caller. An existing file is truncated before the workbook is written.
             try
             {
-                using (FileStream fsm = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+                using (FileStream fsm = new FileStream(path, FileMode.Create, FileAccess.ReadWrite))
                 {
                     obook.Write(fsm);
                 }
@@ -358,14 +362,31 @@ namespace ExcelHelper
         }
 
         /// <summary>
-        /// FileMode.Append writes the complete workbook after whatever bytes the file already
-        /// holds.
+        /// An existing workbook file is read, the rows built here are added after the last row of
+        /// its first sheet as text, and the file is written again as one workbook.
         /// </summary>
         public bool AppendExportToExcel(string path)
         {
             try
             {
-                using (FileStream fsm = new FileStream(path, FileMode.Append, FileAccess.Write))
+                if (File.Exists(path))
+                {
+                    HSSFWorkbook oldBook;
+                    using (FileStream fs = File.OpenRead(path)) oldBook = new HSSFWorkbook(fs);
+                    ISheet oldSheet = oldBook.GetSheetAt(0);
+                    for (int i = 0; i <= osheet.LastRowNum; i++)
+                    {
+                        IRow newRow = oldSheet.CreateRow(oldSheet.LastRowNum + 1);
+                        if (osheet.GetRow(i) == null) continue;
+                        foreach (ICell cell in osheet.GetRow(i))
+                        {
+                            newRow.CreateCell(cell.ColumnIndex).SetCellValue(cell.ToString());
+                        }
+                    }
+                    obook = oldBook;
+                    osheet = oldSheet;
+                }
+                using (FileStream fsm = new FileStream(path, FileMode.Create, FileAccess.Write))
                 {
                     obook.Write(fsm);
                 }
@@ -390,7 +411,7 @@ namespace ExcelHelper
             if (!File.Exists(FileNames)) return true;    //文件不存在
             else
             {
-                IntPtr vHandle = _lopen(FileNames, OF_READWRITE | OF_SHARE_DENY_NONE);
+                IntPtr vHandle = new IntPtr(_lopen(FileNames, OF_READWRITE | OF_SHARE_DENY_NONE));
                 if (vHandle == HFILE_ERROR)
                 {
                    
@@ -431,8 +452,10 @@ namespace ExcelHelper
                     row = (HSSFRow)sheet.CreateRow(k + 1);
                     for (int j = 0; j < dgv.Columns.Count; j++)
                     {
-                        string _type = dgv.Rows[k].Cells[j].Value.GetType().ToString();
-                        string _value = dgv.Rows[k].Cells[j].Value.ToString();
+                        // An empty cell (also of the new-row line) holds null and is written as DBNull.
+                        object _cellV = dgv.Rows[k].Cells[j].Value ?? DBNull.Value;
+                        string _type = _cellV.GetType().ToString();
+                        string _value = _cellV.ToString();
                         switch (_type)
                         {
                             case "System.String":
@@ -448,12 +471,11 @@ namespace ExcelHelper
                                 break;
                             case "System.Int16":
                             case "System.Int32":
-                            // Int64 and Byte values are parsed into int. An Int64 outside the int
-                            // range fails TryParse and is written as 0.
+                            // Int64 and Byte values are parsed into long, so no Int64 is lost.
                             case "System.Int64":
                             case "System.Byte":
-                                int _intV = 0;
-                                int.TryParse(_value, out _intV);
+                                long _intV = 0;
+                                long.TryParse(_value, out _intV);
                                 row.CreateCell(j).SetCellValue(_intV);
                                 break;
                             // Decimal values are parsed into double and so can lose precision.
@@ -467,13 +489,13 @@ namespace ExcelHelper
                                 row.CreateCell(j).SetCellValue("");
                                 break;
                             default:
-                                row.CreateCell(j).SetCellValue("");
+                                row.CreateCell(j).SetCellValue(_value);
                                 break;
                         }
                         row.GetCell(j).CellStyle = style;
 
-                        //根据内容设置此列的宽度
-                        sheet.SetColumnWidth(j, (_value.Length + 10) * 256);
+                        //根据内容设置此列的宽度：取此列最宽的内容，至多 255 个字符
+                        sheet.SetColumnWidth(j, Math.Min(Math.Max(sheet.GetColumnWidth(j) / 256, _value.Length + 10), 255) * 256);
                     }
                 }
 

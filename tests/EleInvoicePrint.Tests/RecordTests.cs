@@ -143,6 +143,48 @@ namespace EleInvoicePrint.Tests
         }
 
         [Fact]
+        public void ExcelHelp_ManyCells_Merge_OverwriteAndAppend_GridCells_BusyFile()
+        {
+            string xls = Path.Combine(Path.GetTempPath(), "eip-excel-" + Guid.NewGuid().ToString("N") + ".xls");
+            using (ProgramHarness app = new ProgramHarness().Start())
+            {
+                File.WriteAllBytes(xls, new byte[300000]);
+                ExcelHelper.ExcelHelp eh = new ExcelHelper.ExcelHelp();
+                for (int i = 0; i < 5000; i++) eh.SetValue2(i / 10, i % 10, i);
+                eh.Merge(0, 0, 1, 2);
+                Assert.True(eh.ExportToExcel(xls));
+                Assert.True(new FileInfo(xls).Length < 300000);
+                new ExcelHelper.ExcelHelp().SetValue2(0, 0, "追加");
+                Assert.True(eh.AppendExportToExcel(xls));
+                ISheet sheet;
+                using (FileStream fs = File.OpenRead(xls)) sheet = new HSSFWorkbook(fs).GetSheetAt(0);
+                Assert.Equal("0:1, 0:2", sheet.GetMergedRegion(0).FirstRow + ":" + sheet.GetMergedRegion(0).LastRow + ", "
+                    + sheet.GetMergedRegion(0).FirstColumn + ":" + sheet.GetMergedRegion(0).LastColumn);
+                Assert.Equal("4999", sheet.GetRow(499).GetCell(9).StringCellValue);
+                Assert.Equal("追加", sheet.GetRow(500).GetCell(0).StringCellValue);
+                // a file that cannot be opened for writing is reported busy
+                Assert.False(eh.CheckFiles("/sys/kernel/notes"));
+
+                // a grid export: an empty cell, the new-row line, and a text longer than a column can be
+                xls = xls.Replace(".xls", "-grid.xls");
+                app.Answer("SaveFileDialog", xls);
+                ProgramHarness.OnUi(() =>
+                {
+                    DataGridView grid = new DataGridView();
+                    grid.Columns.Add("a", "甲");
+                    grid.Columns.Add("b", "乙");
+                    grid.Rows.Add(new string('长', 300), "x");
+                    grid.Rows.Add("短", null);
+                    new ExcelHelper.ExcelHelp().DataGridViewExportExcel("grid", grid, "Arial", 12);
+                });
+                using (FileStream fs = File.OpenRead(xls)) sheet = new HSSFWorkbook(fs).GetSheetAt(0);
+                Assert.Equal("短", sheet.GetRow(2).GetCell(0).StringCellValue);
+                Assert.Equal("", sheet.GetRow(2).GetCell(1).StringCellValue);
+                Assert.Equal(255 * 256, sheet.GetColumnWidth(0));
+            }
+        }
+
+        [Fact]
         public void Delete_TheSelectedRows_ThenAllRows()
         {
             using (ProgramHarness app = StartWithRecords())
