@@ -183,9 +183,17 @@ namespace EleInvoicePrint
             }
             if (!Directory.Exists(ExcelReportDir))
             {
-                // Unlike the folder creation above, this call has no try/catch, so a failure here
-                // throws straight out of the click handler.
-                Directory.CreateDirectory(ExcelReportDir);
+                // Like the folder creation above, a failure is shown and the run does not start.
+                try
+                {
+                    Directory.CreateDirectory(ExcelReportDir);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("文件夹创建失败！\n" + ex.Message);
+                    MessageBox.Show("汇总报表文件夹“" + ExcelReportDir + "”创建失败!\r\n" + ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
             }
             doc = new PdfDocument();
             //批量数据提取

@@ -108,8 +108,8 @@ namespace EleInvoicePrint
                     if (null != images && images.Length > 0)
                     {
                         foreach (Image imge in images)
+                        using (MemoryStream ms = new MemoryStream())
                         {
-                            MemoryStream ms = new MemoryStream();
                             imge.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                             sNumber = ReadQRCode(ms);
                             // The first embedded image whose decoded text contains a comma is
@@ -123,13 +123,15 @@ namespace EleInvoicePrint
                             }
                             ms.Flush();
                         }
+                        // The images are read; their bitmaps are released at once.
+                        Array.ForEach(images, imge => imge.Dispose());
                         if (fIns)
                         {
                             // QR fields are comma-separated. Index 1 is the type code, 2 the
                             // invoice code, 3 the number, 4 the amount, 5 the date and 6 the check
                             // code.
                             string[] qrcodeinfo = sNumber.Split(',');
-                            if (qrcodeinfo.Length >= 6)
+                            if (qrcodeinfo.Length >= 7)
                             {
                                 try
                                 {
@@ -552,9 +554,9 @@ namespace EleInvoicePrint
                                             string[] tmp = Regex.Replace(stringMsg[strFTitle_index].Trim(), @"\s{2,}", ",").Split(',');
                                             // Columns come from splitting on runs of two or more
                                             // spaces. 0 is the item name, 1 the plate, 2 the type,
-                                            // 3 the pass time, 5 the amount and 7 the tax. Type
-                                            // and time are only taken when there are at least 7
-                                            // columns.
+                                            // 3 the pass time, 5 the amount and the last the tax.
+                                            // Type and time are only taken when there are at least
+                                            // 7 columns.
                                             SetExcelCellValUser(myexcel, ExcelRowCnt, 2, "项目名称", tmp[0], ExcelCellStyle);
                                             SetExcelCellValUser(myexcel, ExcelRowCnt, 2, "车牌号", tmp[1], ExcelCellStyle);
                                             VehNO = tmp[1];
@@ -572,7 +574,7 @@ namespace EleInvoicePrint
                                                     SetExcelCellValUser(myexcel, ExcelRowCnt, 2, "税额", "0.00", ExcelCellStyle);
                                                 }
                                                 else
-                                                    SetExcelCellValUser(myexcel, ExcelRowCnt, 2, "税额", tmp[7], ExcelCellStyle);
+                                                    SetExcelCellValUser(myexcel, ExcelRowCnt, 2, "税额", tmp[tmp.Length - 1], ExcelCellStyle);
                                             }
                                             else
                                             {
@@ -588,7 +590,7 @@ namespace EleInvoicePrint
                                                     SetExcelCellValUser(myexcel, ExcelRowCnt, 2, "税额", "0.00", ExcelCellStyle);
                                                 }
                                                 else
-                                                    SetExcelCellValUser(myexcel, ExcelRowCnt, 2, "税额", tmp[7], ExcelCellStyle);
+                                                    SetExcelCellValUser(myexcel, ExcelRowCnt, 2, "税额", tmp[tmp.Length - 1], ExcelCellStyle);
                                             }
                                             // Clearing the header index makes sure only the first
                                             // item line after the header is written.
@@ -689,9 +691,10 @@ namespace EleInvoicePrint
                 // The same getInvoiceInfo object is passed on every report. The worker resets only
                 // the per-file text fields at the top of the loop, while
                 // GetInvoiceInfoProgressChanged clears the fRepeat, fGetFail, fBuyerMsgErr,
-                // fSaveToDatabase and fExportToExcel flags after acting on them.
-                this.GetInvoInfoBgWorker.ReportProgress(ProcfileCnt, (object)getInvoiceInfo);
-                System.Threading.Thread.Sleep(5);  
+                // fSaveToDatabase and fExportToExcel flags after acting on them, and moves
+                // ExcelRowCnt on. So the report is handled on the window's thread before the
+                // worker goes on to the next file.
+                this.Invoke(new Action(() => GetInvoiceInfoProgressChanged(this.GetInvoInfoBgWorker, new System.ComponentModel.ProgressChangedEventArgs(ProcfileCnt, getInvoiceInfo))));
             }
         }
 

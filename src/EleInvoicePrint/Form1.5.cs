@@ -177,6 +177,8 @@ namespace EleInvoicePrint
                     if (PrintNow)
                     {
                         e.Cancel = true;
+                        mPrinterJob.Dispose();
+                        pdfMemoryStream.Dispose();
                         return;
                     }
                 }
@@ -216,7 +218,7 @@ namespace EleInvoicePrint
                         {
 
                             doc[CurDocPageNo] = new PdfDocument();
-                            doc[CurDocPageNo].LoadFromFile(this.textBox4.Text + "\\" + newFile.Name);
+                            doc[CurDocPageNo].LoadFromFile(folderPath + "\\" + newFile.Name);
 
 
                             // Only single-page PDFs are printed. Multi-page files are logged as
@@ -252,6 +254,11 @@ namespace EleInvoicePrint
                                             mPrinterJob.Pages.RemoveAt(InNo);
                                         }
                                         mPrinterJob.Pages.Count = 0;
+                                        // The sheet is printed, so the documents queued for it are released.
+                                        for (int InNo = 0; InNo <= CurDocPageNo; InNo++)
+                                        {
+                                            doc[InNo].Dispose();
+                                        }
                                         CurDocPageNo = 0;
                                         PrintNow = true;
                                     }
@@ -281,7 +288,7 @@ namespace EleInvoicePrint
                                     // File.Move throws if a file of that name already exists in
                                     // the target folder. The error is shown and the batch carries
                                     // on.
-                                    System.IO.File.Move(this.textBox4.Text + "\\" + newFile.Name,
+                                    System.IO.File.Move(folderPath + "\\" + newFile.Name,
                                         PrintInvoiceClass.PrintedFileSavePath + "\\" + newFile.Name);
                                 }
                                 catch (Exception ee)
@@ -292,6 +299,7 @@ namespace EleInvoicePrint
                             }
                             else
                             {
+                                doc[CurDocPageNo].Dispose();
                                 iFailFileCount++;
                                 AppendNewData2TxtFile(CanNotRecognizeFile, "发票文件名：" + newFile.Name + "\t\t 失败原因：PDF电子发票文件可能存在多页内容");
                             }
@@ -327,6 +335,10 @@ namespace EleInvoicePrint
             if (blSetPrinter && CurDocPageNo > 0)
             {
                 mPrinterJob.Print();
+                for (int InNo = 0; InNo < CurDocPageNo; InNo++)
+                {
+                    doc[InNo].Dispose();
+                }
             }
 
             if (iPrintFileCount > 0)

@@ -418,13 +418,20 @@ namespace EleInvoicePrint
         private string getPdfFullContent(string pdfFile)
         {
             PdfDocument pdfDoc = new PdfDocument();
-            pdfDoc.LoadFromFile(pdfFile);
             StringBuilder StrBui = new StringBuilder();
+            // The document is released also when a damaged file makes loading or reading throw.
+            try
+            {
+            pdfDoc.LoadFromFile(pdfFile);
             foreach (PdfPageBase page in pdfDoc.Pages)
             {
                 StrBui.Append(page.ExtractText());
             }
+            }
+            finally
+            {
             pdfDoc.Dispose();
+            }
             return StrBui.ToString();
         }
         #endregion

@@ -177,9 +177,12 @@ namespace EleInvoicePrint
                 return;
             }
             
-            StringFormat sf = new StringFormat();
+            using (StringFormat sf = new StringFormat())
+            using (SolidBrush brush = new SolidBrush(e.ForeColor))
+            {
             sf.LineAlignment = StringAlignment.Center;
-            e.Graphics.DrawString(listBox1.Items[e.Index].ToString(), e.Font, new SolidBrush(e.ForeColor), e.Bounds, sf);
+            e.Graphics.DrawString(listBox1.Items[e.Index].ToString(), e.Font, brush, e.Bounds, sf);
+            }
         }
 
         private void listBox1_MeasureItem(object sender, MeasureItemEventArgs e)
@@ -199,9 +202,12 @@ namespace EleInvoicePrint
                 return;
             }
 
-            StringFormat sf = new StringFormat();
+            using (StringFormat sf = new StringFormat())
+            using (SolidBrush brush = new SolidBrush(e.ForeColor))
+            {
             sf.LineAlignment = StringAlignment.Center;
-            e.Graphics.DrawString(listBox2.Items[e.Index].ToString(), e.Font, new SolidBrush(e.ForeColor), e.Bounds, sf);
+            e.Graphics.DrawString(listBox2.Items[e.Index].ToString(), e.Font, brush, e.Bounds, sf);
+            }
         }
 
         private void listBox2_MeasureItem(object sender, MeasureItemEventArgs e)
@@ -319,7 +325,8 @@ namespace EleInvoicePrint
                 int idx = selDBFilePath.LastIndexOf(".");
                 string fileExtName = selDBFilePath.Substring(idx, selDBFilePath.Length - idx);
                 string tmpDbFile = AppDomain.CurrentDomain.BaseDirectory + "tmp." + fileExtName;
-                File.Copy(selDBFilePath, tmpDbFile);
+                // A tmp file left by an earlier failed restore is overwritten.
+                File.Copy(selDBFilePath, tmpDbFile, true);
 
                 //将当前数据库备份到备份路径中
                 //生成文件名weiyi

@@ -34,9 +34,11 @@ namespace EleInvoicePrint
                 return;
             }
 
-            // This branch calls DelTabAllRec, which clears the entire table, not just the rows
-            // shown.
-            if (dataGridView1.SelectedRows.Count == dataGridView1.Rows.Count && dataGridView1.Rows.Count > 1)
+            // This branch calls DelTabAllRec, which clears the entire table, so it is taken only
+            // when the grid shows every stored record; the rows of a filtered result are deleted
+            // one at a time below.
+            System.Data.DataSet allRec = new AccessHelp().GetTabAllRecord(DbFileFullName, DbPsw, "record");
+            if (dataGridView1.SelectedRows.Count == dataGridView1.Rows.Count && dataGridView1.Rows.Count > 1 && allRec != null && allRec.Tables[0].Rows.Count == dataGridView1.Rows.Count)
             {
                 if (MessageBox.Show("确定要删除所有数据吗？" + "\r\n" + "数据删除后无法恢复！", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.No)
                 {

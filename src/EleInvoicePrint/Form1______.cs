@@ -77,10 +77,8 @@ namespace EleInvoicePrint
                 }
                 catch (Exception eee)
                 {
+                    // The user sees the message, and the query ends there.
                     MessageBox.Show("查询异常！" + "\r\n" + eee.Message.ToString(), "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    // The user sees the message first, and then the exception still propagates to
-                    // the caller.
-                    throw eee;
                 }
 
             }

@@ -32,7 +32,7 @@ namespace EleInvoicePrint.Tests
         }
 
         public static void Make(string path, string invoiceNo, string plate, string buyerName, string buyerTaxNo,
-            bool noTax = false, bool withQr = true, bool twoPages = false)
+            bool noTax = false, bool withQr = true, bool twoPages = false, params int[] dropColumns)
         {
             var b = new PdfDocumentBuilder();
             var font = b.AddTrueTypeFont(File.ReadAllBytes(FontFile));
@@ -61,10 +61,12 @@ namespace EleInvoicePrint.Tests
             string[] head = { "项目名称", "车牌号", "类型", "通行日期起", "通行日期止", "金额", "税率", "税额" };
             string[] item = { "*经营租赁*通行费", plate, "客车", PassTime, PassTime, Amount(noTax), Rate(noTax), Tax(noTax) };
             double[] x = { 40, 150, 230, 290, 370, 450, 520, 590 };
-            for (int i = 0; i < x.Length; i++)
+            // 去掉的列不印，其后各列左移
+            for (int i = 0, col = 0; i < x.Length; i++)
             {
-                p.AddText(head[i], 9, new PdfPoint(x[i], 230), font);
-                p.AddText(item[i], 9, new PdfPoint(x[i], 212), font);
+                if (System.Array.IndexOf(dropColumns, i) >= 0) continue;
+                p.AddText(head[i], 9, new PdfPoint(x[col], 230), font);
+                p.AddText(item[i], 9, new PdfPoint(x[col++], 212), font);
             }
             p.AddText("价税合计(大写)    玖拾捌圆壹角整    (小写)￥" + Total, 9, new PdfPoint(40, 150), font);
             p.AddText("名    称: " + SellerName, 9, new PdfPoint(40, 120), font);

@@ -118,6 +118,24 @@ namespace EleInvoicePrint.Tests
                 Assert.Contains("10000001", File.ReadAllText(Form1.RepeatFiles));
                 Assert.Equal(3, db.GetTabAllRecord(app.Form.DbFileFullName, app.Form.DbPsw, "record").Tables[0].Rows.Count);
                 Assert.True(app.Get<Button>("button10").Enabled);
+
+                // item rows of seven and six columns (the tax is the last); the window is busy
+                // for a while after the start, and still every invoice gets its row and record
+                File.Delete(Path.Combine(pdf, "a2.pdf"));
+                File.Delete(Directory.GetFiles(report, "report*.xls").Single());
+                InvoiceMaker.Make(Path.Combine(pdf, "g.pdf"), "10000005", "京E55555", Buyer, BuyerTax, false, true, false, 4);
+                InvoiceMaker.Make(Path.Combine(pdf, "h.pdf"), "10000006", "京F66666", Buyer, BuyerTax, false, true, false, 2, 4);
+                InvoiceMaker.Make(Path.Combine(pdf, "i.pdf"), "10000007", "京G77777", Buyer, BuyerTax);
+                app.Raise("button10", "Click");
+                ProgramHarness.OnUi(() => System.Threading.Thread.Sleep(3000));
+                app.Pump(Done(app, "GetInvoInfoBgWorker"));
+                Assert.Equal(2, app.BoxesWith("已成功汇总3张ETC电子发票").Count);
+                Assert.Equal(6, db.GetTabAllRecord(app.Form.DbFileFullName, app.Form.DbPsw, "record").Tables[0].Rows.Count);
+                using (FileStream fs = File.OpenRead(Directory.GetFiles(report, "report*.xls").Single())) sheet = new HSSFWorkbook(fs).GetSheetAt(0);
+                rows = Enumerable.Range(1, sheet.LastRowNum).Select(r => Row(sheet, r)).ToList();
+                Assert.Equal(new[] { "10000005", "10000006", "10000007" }, rows.Select(r => r["发票号码"]).OrderBy(n => n));
+                Assert.All(rows, r => Assert.Equal("2.86", r["税额"]));
+                Assert.Equal("客车", rows.Single(r => r["发票号码"] == "10000005")["类型"]);
             }
         }
 

@@ -97,6 +97,17 @@ namespace EleInvoicePrint.Tests
                 app.SetText("textBox11", "99999999");
                 app.Raise("button21", "Click");
                 Assert.Single(app.BoxesWith("未查询到匹配的记录"));
+
+                // a damaged record file cannot be opened: one error box, and the program goes on
+                app.Raise("button22", "Click");
+                File.WriteAllText(app.Form.DbFileFullName, new string('x', 300));
+                app.Raise("button21", "Click");
+                Assert.Single(app.BoxesWith("数据库操作出错"));
+                Assert.Empty(app.BoxesWith("查询异常"));
+                // a database without the record table opens, and its query fails
+                File.WriteAllBytes(app.Form.DbFileFullName, new byte[0]);
+                app.Raise("button21", "Click");
+                Assert.Single(app.BoxesWith("查询异常"));
             }
         }
 
@@ -206,6 +217,18 @@ namespace EleInvoicePrint.Tests
                 Assert.Equal(new[] { "30000002", "30000004" }, Shown(app));
                 Assert.Equal(new object[] { "30000002", "30000004" }, new AccessHelp().GetTabAllRecord(app.Form.DbFileFullName,
                     app.Form.DbPsw, "record").Tables[0].Rows.Cast<DataRow>().Select(r => r["InvoiceNo"]).OrderBy(n => n));
+                // every row of a filtered result: only those rows go
+                new AccessHelp().InsertNewVals(app.Form.DbFileFullName, app.Form.DbPsw, "record", new[] {
+                    new AccessItem { name = "InvoiceNo", val = "30000005" }, new AccessItem { name = "VehNo", val = "京C33333" } });
+                app.SetText("textBox12", "京C33333");
+                app.Raise("button21", "Click");
+                ProgramHarness.OnUi(() => app.Get<DataGridView>("dataGridView1").SelectAll());
+                app.Raise("button24", "Click");
+                Assert.Empty(app.BoxesWith("确定要删除所有数据吗"));
+                Assert.Equal(2, app.BoxesWith("已成功删除2条记录").Count);
+                Assert.Equal(1, Stored(app));
+                new AccessHelp().InsertNewVals(app.Form.DbFileFullName, app.Form.DbPsw, "record", new[] { new AccessItem { name = "InvoiceNo", val = "30000006" } });
+                app.Raise("button22", "Click");
                 app.Raise("button21", "Click");
                 ProgramHarness.OnUi(() => app.Get<DataGridView>("dataGridView1").SelectAll());
                 app.Raise("button24", "Click");
