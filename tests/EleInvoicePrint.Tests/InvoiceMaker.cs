@@ -1,4 +1,4 @@
-// 测试用：以 PdfPig 的 PdfDocumentBuilder 生成 ETC 通行费电子发票 PDF（文字版式按 Form1.4.cs 的解析规则排布），
+// 测试用：以 PdfPig 的 PdfDocumentBuilder 生成 ETC 通行费电子发票 PDF（文字版式按 Form1.ExtractionWorker.cs 的解析规则排布），
 // 二维码为 ZXing 生成的 PNG 图片。
 using System.Drawing.Imaging;
 using System.IO;
