@@ -2,7 +2,6 @@
 // NotImplementedException，因此程序不引用该程序集，GetCpuID 使用这里的同名类型。
 // 只回答 Win32_Processor.ProcessorId：按 Windows 的格式（CPUID 1 号功能的 EDX、EAX 各 8 位十六进制）
 // 由 /proc/cpuinfo 的 flags、cpu family、model、stepping 算出。
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;

@@ -1,14 +1,11 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using System.Windows.Forms;
 using System.Data.OleDb;
 using System.IO;
 using System.Globalization;
 
-
 using ADOX;  
-using ADODB;  
 
 namespace AccessHelper
 {

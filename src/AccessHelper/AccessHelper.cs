@@ -1,5 +1,3 @@
-using System.Data.OleDb;
-
 namespace AccessHelper
 {
     public class AccessItem

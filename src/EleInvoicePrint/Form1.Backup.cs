@@ -1,14 +1,6 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using System.IO.Ports;
-using System.Net.Sockets;
-using Microsoft.Win32;
-using System.Drawing.Printing;
-using ZXing;
-using ZXing.Common;
-using ZXing.QrCode;
-using ZXing.Datamatrix;
 
 namespace EleInvoicePrint
 {

@@ -1,31 +1,7 @@
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Forms;
-using ZXing.QrCode.Internal;
-using ExcelHelper;
-using System.Xml.Serialization;
-using System.IO.Ports;
-using System.Security.AccessControl;
 using AccessHelper;
-using ZXing;
-using System.Management;
-using Microsoft.Win32;
-using System.Data.OleDb;
-using System.IO.Compression;
 using System.Drawing.Printing;
-using NPOI.SS.Formula.Functions;
-using ZXing.OneD;
-using System.Security.AccessControl;
-using ZXing.Common;
-using NPOI.HSSF.Record;
-using NPOI.HSSF.Record.Aggregates;
-using ZXing.OneD;
-
-
-
-
-
 
 namespace EleInvoicePrint
 {

@@ -1,14 +1,9 @@
 using System;
 using System.ComponentModel;
-using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using System.Management;
-using Microsoft.Win32;
-using System.Data.OleDb;
 
-using rsaHelper;
 using Spire.Pdf;
 using ExcelHelper;
 using AccessHelper;

@@ -6,13 +6,9 @@ using AccessHelper;
 using Spire.Pdf;
 using System.IO;
 using System.Text;
-using ExcelHelper;
-using NPOI.SS.UserModel;
 using System.Text.RegularExpressions;
-using ZXing;
 using System.Diagnostics;
 using System.Globalization;
-using SoftKeyYT88Helper;
 
 namespace EleInvoicePrint
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Drawing;
-using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Threading;
@@ -11,12 +9,7 @@ using System.Security.Cryptography;
 using General.Utility;
 using AccessHelper;
 using ADOX;
-using ZXing;
-using ZXing.Common;
-using ZXing.QrCode.Internal;
 using DemoQrCode;
-using rsaHelper;
-using System.Management;
 
 namespace EleInvoicePrint
 {

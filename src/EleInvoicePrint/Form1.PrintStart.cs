@@ -1,22 +1,7 @@
 using System;
 using System.IO;
-using System.Web;
 using System.Windows.Forms;
-using System.IO.Ports;
-using System.Net.Sockets;
 using System.ComponentModel;
-using Microsoft.Win32;
-using Spire.Pdf;
-using Spire;
-using System.Drawing.Printing;
-using ZXing;
-using ZXing.Common;
-using ZXing.QrCode;
-using ZXing.Datamatrix;
-using SoftKeyYT88Helper;
-using ExcelHelper;
-using AccessHelper;
-using rsaHelper;
 
 namespace EleInvoicePrint
 {

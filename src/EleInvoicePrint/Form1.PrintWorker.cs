@@ -1,29 +1,13 @@
 using System;
 using System.ComponentModel;
-using System.Diagnostics;
-using System.IO;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.IO;
 using System.Windows.Forms;
-using System.Management;
-using ZXing;
-
 using Spire.Pdf;
 
 namespace EleInvoicePrint
 {
-    using System.ComponentModel;
-    using System.Diagnostics;
-    using System.Drawing;
-    using System.Drawing.Printing;
-    using System.IO;
-    using System.Management;
-    using System.Windows.Forms;
-    using ZXing;
-    using NPOI.HSSF.UserModel;
-    using Spire.Pdf;
-    using NPOI.HSSF.Util;
-
     public partial class Form1 : System.Windows.Forms.Form
     {
 

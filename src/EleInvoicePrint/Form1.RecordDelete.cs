@@ -1,13 +1,5 @@
 using System;
 using System.Windows.Forms;
-using System.Data.OleDb;
-using NPOI.HSSF.UserModel;
-using NPOI.XSSF.UserModel;
-using NPOI.HPSF;
-using NPOI.HSSF.Util;
-using NPOI.XSSF.UserModel.Helpers;
-using NPOI.XSSF.UserModel.Extensions;
-using ExcelHelper;
 using AccessHelper;
 
 namespace EleInvoicePrint

@@ -3,17 +3,6 @@ using System.IO;
 using System.Text;
 using System.Drawing;
 using System.Windows.Forms;
-using System.IO.Ports;
-using System.Net.Sockets;
-using System.Data;
-using Microsoft.Win32;
-using System.Drawing.Printing;
-using ZXing;
-using ZXing.Common;
-using ZXing.QrCode;
-using ZXing.Datamatrix;
-using AccessHelper;
-using SoftKeyYT88Helper;
 
 namespace EleInvoicePrint
 {

@@ -1,25 +1,14 @@
 using System;
 using System.ComponentModel;
-using System.Data;
 using System.Drawing;
-using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
-using System.Threading;
 using System.Drawing.Printing;
-using System.Management;
 using ZXing;
-using ZXing.QrCode;
-using ZXing.Common;
-using System.Security.Cryptography;
-using Utility;
-using System.Security;
 
 using Spire.Pdf;
-using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
-using System.Security.Policy;
 using Microsoft.Win32;
 
 namespace EleInvoicePrint

@@ -3,15 +3,10 @@ using System.IO;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
-using NPOI;
 using NPOI.SS.Util;
 using NPOI.SS.UserModel;
-using NPOI.HSSF.Record;
 using NPOI.HSSF.Util;
 using NPOI.HSSF.UserModel;
-using NPOI.HPSF;
-using NPOI.HSSF.Record.Aggregates;
-using NPOI.SS.Formula.Functions;
 using HorizontalAlignment = NPOI.SS.UserModel.HorizontalAlignment;
 
 namespace ExcelHelper
