@@ -430,8 +430,8 @@ namespace AccessHelper
                     ItemName = ItemName + ","+ item.name;
                     ValName = ValName +",?";
                 }
-                // The cast binds before ??, so a null item.val becomes an empty string.
-                vals.Add((object)item.val ?? string.Empty);
+                // A null item.val is stored as an empty string.
+                vals.Add(item.val ?? string.Empty);
             }
 
             string sqlStr = "INSERT INTO " + TabName + "(" + ItemName + ") VALUES (" + ValName + ")";

@@ -24,7 +24,7 @@ namespace EleInvoicePrint
             }
             else if (Dresult == System.Windows.Forms.DialogResult.Yes)
             {
-                string tmp = (string)SelectPath("请选择数据库备份路径");
+                string tmp = SelectPath("请选择数据库备份路径");
                 if (tmp.Length > 0)
                 {
                     savePath = tmp.Trim();
@@ -58,7 +58,7 @@ namespace EleInvoicePrint
             }
             catch (Exception er)
             {
-                MessageBox.Show("数据库备份异常！\r\n" + er.Message.ToString(), "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("数据库备份异常！\r\n" + er.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             fileInfo = null;
         }

@@ -66,7 +66,7 @@ namespace EleInvoicePrint
                     {
                         getInvoiceInfo.fExportToExcel = true;
                         getInvoiceInfo.ExcelName = ExcelReportName;
-                        this.GetInvoInfoBgWorker.ReportProgress(ProcfileCnt, (object)getInvoiceInfo);
+                        this.GetInvoInfoBgWorker.ReportProgress(ProcfileCnt, getInvoiceInfo);
                     }
                     return;
                 }

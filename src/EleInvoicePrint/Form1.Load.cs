@@ -32,8 +32,8 @@ namespace EleInvoicePrint
             string content = @"http://wpa.qq.com/msgrd?v=3&uin=123456789&site=qq&menu=yes";
             BarcodeHelper help = new BarcodeHelper();
             // The same contact link is drawn as a code in both picture boxes, sized to each box.
-            pictureBox1.Image =(Image) BarcodeHelper.Generate1(content, pictureBox1.Width, pictureBox1.Height);
-            pictureBox2.Image = (Image)BarcodeHelper.Generate1(content, pictureBox2.Width, pictureBox2.Height);
+            pictureBox1.Image = BarcodeHelper.Generate1(content, pictureBox1.Width, pictureBox1.Height);
+            pictureBox2.Image = BarcodeHelper.Generate1(content, pictureBox2.Width, pictureBox2.Height);
             
             long logFileSize = 0;
             if (System.IO.File.Exists(ErrLogFile))
@@ -900,7 +900,7 @@ namespace EleInvoicePrint
                             }
                             catch (Exception exx)
                             {
-                                MessageBox.Show("数据库文件更新异常！\r\n" + exx.Message.ToString(), "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                MessageBox.Show("数据库文件更新异常！\r\n" + exx.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                             }
                             fileinf = null;

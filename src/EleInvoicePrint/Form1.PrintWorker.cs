@@ -277,7 +277,7 @@ namespace EleInvoicePrint
                                 }
                                 catch (Exception ee)
                                 {
-                                    MessageBox.Show("发票文件移动失败！\r\n" + ee.Message.ToString(),
+                                    MessageBox.Show("发票文件移动失败！\r\n" + ee.Message,
                                     "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 }
                             }
@@ -310,7 +310,7 @@ namespace EleInvoicePrint
 
                     // Progress is reported for every PDF, printed or not, so the bar reaches its
                     // maximum.
-                    PrintInvoBgWorker.ReportProgress(Convert.ToInt32(CurPrintNo), PrintInvoiceClass);
+                    PrintInvoBgWorker.ReportProgress(CurPrintNo, PrintInvoiceClass);
 
                     System.Threading.Thread.Sleep(2);
                 }
@@ -697,7 +697,7 @@ namespace EleInvoicePrint
             newLebel.Size = new Size(84, 20);
             newLebel.Text = " 微信扫码关注\r\n飞鱼软件公众号";
             newLebel.Font = new Font("微软雅黑", 9f, FontStyle.Bold,
-                                  GraphicsUnit.Point, ((byte)(134)));
+                                  GraphicsUnit.Point, 134);
             newLebel.ForeColor = System.Drawing.Color.LightSeaGreen;
 
             wxgzhForm.Controls.Add(newPicBox);

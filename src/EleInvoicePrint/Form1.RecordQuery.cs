@@ -71,7 +71,7 @@ namespace EleInvoicePrint
                 catch (Exception eee)
                 {
                     // The user sees the message, and the query ends there.
-                    MessageBox.Show("查询异常！" + "\r\n" + eee.Message.ToString(), "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show("查询异常！" + "\r\n" + eee.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
             }

@@ -332,7 +332,7 @@ namespace EleInvoicePrint
             }
             catch (Exception er)
             {
-                MessageBox.Show("数据库恢复异常！\r\n" + er.Message.ToString(), "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("数据库恢复异常！\r\n" + er.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             selDBFileDialog.Dispose();
         }
