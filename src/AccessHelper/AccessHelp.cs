@@ -485,8 +485,6 @@ namespace AccessHelper
             OleDbConnection oleConn = new OleDbConnection(strConn);
             string sqlStr = "select " + ItemName + " from " + TabName;
 
-            OleDbCommand oleComm = oleConn.CreateCommand();
-
             // An open failure (a bad password or file) is reported, and null is returned as for a
             // missing file. A Fill that throws still closes the connection.
             try
@@ -518,7 +516,6 @@ namespace AccessHelper
             oleConn.Close();
             oleConn.Dispose();
             myDB.Dispose();
-            oleComm.Dispose();
             myComm.Dispose();
             }
 
@@ -589,7 +586,6 @@ namespace AccessHelper
             if (!queryStr.Equals(string.Empty))
             {
                 string sqlStr = "select * from "+TabName+" where "+queryStr;
-                OleDbCommand oleComm = oleConn.CreateCommand();
 
                 try
                 {
@@ -622,7 +618,6 @@ namespace AccessHelper
                     // Closed also when Fill throws; closing again below does no harm.
                     oleConn.Close();
                 }
-                oleComm.Dispose();
                 
             }
             oleConn.Close();
@@ -718,8 +713,6 @@ namespace AccessHelper
             }
 
     
-                OleDbCommand oleComm = oleConn.CreateCommand();
-
                 try
                 {
                     oleConn.Open();
@@ -750,8 +743,6 @@ namespace AccessHelper
                      System.Windows.Forms.MessageBox.Show("数据连接出错！\r\n" + ex.Message, "错误提示");
                  }
 
-                oleComm.Dispose();
-                
             
             oleConn.Close();
             oleConn.Dispose();
@@ -777,8 +768,6 @@ namespace AccessHelper
             String strConn = ConnPrefix + fileName + ";Jet OLEDB:Database Password=" + psw + ConnSuffix;
             OleDbConnection oleConn = new OleDbConnection(strConn);
             string sqlStr = "select * from " + TabName;
-
-            OleDbCommand oleComm = oleConn.CreateCommand();
 
             try
             {
@@ -807,7 +796,6 @@ namespace AccessHelper
             oleConn.Close();
             oleConn.Dispose();
             myDB.Dispose();
-            oleComm.Dispose();
             myComm.Dispose();
             }
 
@@ -830,7 +818,6 @@ namespace AccessHelper
                 return false;
             }
             
-            OleDbCommand oleComm = new OleDbCommand();
             String strConn = ConnPrefix + fileName + ";Jet OLEDB:Database Password=" + psw + ConnSuffix;
             OleDbConnection oleConn = new OleDbConnection(strConn);
 
@@ -906,8 +893,6 @@ namespace AccessHelper
             oleConn.Close();
             oleConn.Dispose();
 
-            oleComm.Dispose();
-
             return fRet;
         }
 
@@ -928,7 +913,6 @@ namespace AccessHelper
                 return false;
             }
 
-            OleDbCommand oleComm = new OleDbCommand();
             String strConn = ConnPrefix + fileName + ";Jet OLEDB:Database Password=" + psw + ConnSuffix;
             OleDbConnection oleConn = new OleDbConnection(strConn);
             string sqlStr = "DELETE FROM "+TabName;
@@ -956,8 +940,6 @@ namespace AccessHelper
             }
             oleConn.Close();
             oleConn.Dispose();
-
-            oleComm.Dispose();
 
             return fRet;
         }

@@ -418,7 +418,7 @@ namespace EleInvoicePrint
             {
                 // The path is saved to config only when a folder was actually chosen. Cancelling
                 // keeps the old setting.
-                textBox4.Text = textBox4.Text = path.Trim();
+                textBox4.Text = path.Trim();
                 SystemConfigHelper.WriteConfigData("PdfPath", path.Trim());
             }
         }

@@ -1,5 +1,4 @@
 using System; 
-using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using AccessHelper;
@@ -37,7 +36,6 @@ namespace EleInvoicePrint
             getInvoiceInfo.fileName = string.Empty;
             getInvoiceInfo.invoiceNo = string.Empty;
             getInvoiceInfo.items = null;
-            getInvoiceInfo.invoiceNo = string.Empty;
             getInvoiceInfo.invoiceAmount = string.Empty;
             getInvoiceInfo.invoiceCode = string.Empty;
             getInvoiceInfo.invoiceCheckCode = string.Empty;
@@ -94,7 +92,6 @@ namespace EleInvoicePrint
                         goto L1;
                     }
 
-                    List<Image> list_Images = new List<Image>();
                     // Only the first page is scanned for the QR code.
                     PdfPageBase page = doc.Pages[0];
                     IsExcelConflict = false;
@@ -174,7 +171,6 @@ namespace EleInvoicePrint
                             }
                         }
                     }
-                    list_Images.Clear();
                     images = null;
                     doc.Close();
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using System.Threading;
@@ -30,7 +29,6 @@ namespace EleInvoicePrint
             linkLabel1.Links.Add(5, 6, @"https://github.com/example-user/SmartTools");
 
             string content = @"http://wpa.qq.com/msgrd?v=3&uin=123456789&site=qq&menu=yes";
-            BarcodeHelper help = new BarcodeHelper();
             // The same contact link is drawn as a code in both picture boxes, sized to each box.
             pictureBox1.Image = BarcodeHelper.Generate1(content, pictureBox1.Width, pictureBox1.Height);
             pictureBox2.Image = BarcodeHelper.Generate1(content, pictureBox2.Width, pictureBox2.Height);
@@ -44,7 +42,7 @@ namespace EleInvoicePrint
             // The error log is emptied once it grows past 50 MB (52,428,800 bytes).
             if (logFileSize > 50 * 1024 * 1024)
             {
-                ClearFileContent(ErrLogFile); ;
+                ClearFileContent(ErrLogFile);
             }
 
              #region USB加密锁授权签名检测
@@ -554,7 +552,6 @@ namespace EleInvoicePrint
 
             //2015-11-01 打印机初始化
             printHelper prtHelper = new printHelper();
-            List<string> paperSizeArray = new List<string>();
 
             List<string> printArr = prtHelper.GetLocalPrinter();
             foreach (string s in printArr)

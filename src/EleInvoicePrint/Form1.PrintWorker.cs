@@ -62,7 +62,6 @@ namespace EleInvoicePrint
             short curLineNo = 0;
             int iPrintFileCount = 0;
             PdfDocument mPrinterJob = new PdfDocument();
-            MemoryStream pdfMemoryStream = new MemoryStream();
             mPrinterJob.PrintSettings.PrinterName = this.comboBox1.Text;
             // Any other comboBox4 text keeps the printer's default colour setting.
             if (comboBox4.Text.Trim().Equals("灰度打印"))
@@ -162,7 +161,6 @@ namespace EleInvoicePrint
                     {
                         e.Cancel = true;
                         mPrinterJob.Dispose();
-                        pdfMemoryStream.Dispose();
                         return;
                     }
                 }
@@ -297,7 +295,6 @@ namespace EleInvoicePrint
                             {
                                 mPrinterJob.Print();
                                 mPrinterJob.Dispose();
-                                pdfMemoryStream.Dispose();
                                 ClearFileContent(CanNotRecognizeFile);
                                 MessageBox.Show("PDF电子发票文件操作异常！\r\n" +
                                     exPdf.Message,
@@ -343,7 +340,6 @@ namespace EleInvoicePrint
             PrintInvoiceClass.fPrintProcOk = true;
 
             mPrinterJob.Dispose();
-            pdfMemoryStream.Dispose();
         }
 
         #endregion

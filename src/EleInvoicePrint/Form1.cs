@@ -437,8 +437,7 @@ namespace EleInvoicePrint
             bitmap.Dispose();
             if (result != null)
             {
-                string decoded = result.Text;
-                return decoded;
+                return result.Text;
             }
             else
             {

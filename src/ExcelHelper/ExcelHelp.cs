@@ -62,9 +62,6 @@ namespace ExcelHelper
                 return;
             else
             {
-                // Newly created cells share the workbook's one plain style, so many calls do not
-                // pass the workbook's limit on styles.
-                HSSFCellStyle tcst = ostyle;
                 // LastRowNum is the 0-based index of the last row. Rows below it can still be
                 // missing, and GetRow then returns null.
                 if (r <= osheet.LastRowNum)
@@ -90,7 +87,7 @@ namespace ExcelHelper
                             for (int i = rows.LastCellNum; i < c; i++)
                             {
                                 rows.CreateCell(i + 1);
-                                rows.GetCell(i + 1).CellStyle = tcst;
+                                rows.GetCell(i + 1).CellStyle = ostyle;
                             }
                         }
                         else
@@ -100,7 +97,7 @@ namespace ExcelHelper
                             for (int i = rows.LastCellNum; i <= c; i++)
                             {
                                 rows.CreateCell(i);
-                                rows.GetCell(i).CellStyle = tcst;
+                                rows.GetCell(i).CellStyle = ostyle;
                             }
                         }
                         rows.GetCell(c).SetCellValue(o.ToString());
@@ -120,11 +117,10 @@ namespace ExcelHelper
                     for (int i = rows.LastCellNum; i < c; i++)
                     {
                         rows.CreateCell(i + 1);
-                        rows.GetCell(i + 1).CellStyle = tcst;
+                        rows.GetCell(i + 1).CellStyle = ostyle;
                     }
                     rows.GetCell(c).SetCellValue(o.ToString());
                 }
-                tcst = null;
             }
         }
 
@@ -499,7 +495,6 @@ namespace ExcelHelper
                 savefile.DefaultExt = "xls";
                 savefile.Filter = "Excel文件|*.xls";
                 savefile.FileName = fileName;
-                MemoryStream ms = new MemoryStream();
 
                 // The workbook is fully built before the dialog opens. Cancelling discards it.
                 if (savefile.ShowDialog() == DialogResult.OK)
@@ -509,19 +504,16 @@ namespace ExcelHelper
                     {
                         MessageBox.Show("文件被站用，请关闭文件 " + filePath);
                         book = null;
-                        ms.Close();
-                        ms.Dispose();
                         return;
                     }
-                    book.Write(ms);
                     // FileMode.Create truncates an existing file before the workbook is written.
                     FileStream fs = new FileStream(filePath, System.IO.FileMode.Create); book.Write(fs);
-                    fs.Close(); book = null; ms.Close(); ms.Dispose();
+                    fs.Close(); book = null;
                     MessageBox.Show(fileName + " 保存成功", "提示", MessageBoxButtons.OK);
                 }
                 else
                 {
-                    book = null; ms.Close(); ms.Dispose();
+                    book = null;
                 }
             }
         }
