@@ -480,7 +480,7 @@ namespace AccessHelper
             }
             System.Data.DataSet myDs = new System.Data.DataSet();
             OleDbCommand myComm = new OleDbCommand();
-            OleDbDataAdapter myDB = new OleDbDataAdapter();
+            OleDbDataAdapter myDa = new OleDbDataAdapter();
             String strConn = ConnPrefix + fileName + ";Jet OLEDB:Database Password=" + psw + ConnSuffix;
             OleDbConnection oleConn = new OleDbConnection(strConn);
             string sqlStr = "select " + ItemName + " from " + TabName;
@@ -507,15 +507,15 @@ namespace AccessHelper
                 myComm.CommandText = sqlStr;
 
 
-                myDB.SelectCommand = myComm;
-                myDB.Fill(myDs);
+                myDa.SelectCommand = myComm;
+                myDa.Fill(myDs);
 
             }
             finally
             {
             oleConn.Close();
             oleConn.Dispose();
-            myDB.Dispose();
+            myDa.Dispose();
             myComm.Dispose();
             }
 
@@ -538,7 +538,7 @@ namespace AccessHelper
             }
             System.Data.DataSet myDs = new System.Data.DataSet();
             OleDbCommand myComm = new OleDbCommand();
-            OleDbDataAdapter myDB = new OleDbDataAdapter();
+            OleDbDataAdapter myDa = new OleDbDataAdapter();
             String strConn = ConnPrefix + fileName + ";Jet OLEDB:Database Password=" + psw + ConnSuffix;
             OleDbConnection oleConn = new OleDbConnection(strConn);
 
@@ -609,8 +609,8 @@ namespace AccessHelper
                     }
 
 
-                    myDB.SelectCommand = myComm;
-                    myDB.Fill(myDs);
+                    myDa.SelectCommand = myComm;
+                    myDa.Fill(myDs);
 
                 }
                 finally
@@ -623,7 +623,7 @@ namespace AccessHelper
             oleConn.Close();
             oleConn.Dispose();
             
-            myDB.Dispose();
+            myDa.Dispose();
             myComm.Dispose();
 
             return myDs;
@@ -642,7 +642,7 @@ namespace AccessHelper
             }
             System.Data.DataSet myDs = new System.Data.DataSet();
             OleDbCommand myComm = new OleDbCommand();
-            OleDbDataAdapter myDB = new OleDbDataAdapter();
+            OleDbDataAdapter myDa = new OleDbDataAdapter();
             String strConn = ConnPrefix + fileName + ";Jet OLEDB:Database Password=" + psw + ConnSuffix;
             OleDbConnection oleConn = new OleDbConnection(strConn);
 
@@ -735,8 +735,8 @@ namespace AccessHelper
                     }
 
 
-                    myDB.SelectCommand = myComm;
-                    myDB.Fill(myDs);
+                    myDa.SelectCommand = myComm;
+                    myDa.Fill(myDs);
                 }
                  catch (Exception ex)
                  {
@@ -746,7 +746,7 @@ namespace AccessHelper
             
             oleConn.Close();
             oleConn.Dispose();
-            myDB.Dispose();
+            myDa.Dispose();
             myComm.Dispose();
 
             return myDs;
@@ -764,7 +764,7 @@ namespace AccessHelper
             }
             System.Data.DataSet myDs = new System.Data.DataSet();
             OleDbCommand myComm = new OleDbCommand();
-            OleDbDataAdapter myDB = new OleDbDataAdapter();
+            OleDbDataAdapter myDa = new OleDbDataAdapter();
             String strConn = ConnPrefix + fileName + ";Jet OLEDB:Database Password=" + psw + ConnSuffix;
             OleDbConnection oleConn = new OleDbConnection(strConn);
             string sqlStr = "select * from " + TabName;
@@ -787,15 +787,15 @@ namespace AccessHelper
                 myComm.CommandText = sqlStr;
 
 
-                myDB.SelectCommand = myComm;
-                myDB.Fill(myDs);
+                myDa.SelectCommand = myComm;
+                myDa.Fill(myDs);
 
             }
             finally
             {
             oleConn.Close();
             oleConn.Dispose();
-            myDB.Dispose();
+            myDa.Dispose();
             myComm.Dispose();
             }
 

@@ -15,12 +15,12 @@ namespace EleInvoicePrint
     {
         public void GetInvoiceInfoDoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            string sNumber = string.Empty;
+            string qrCodeText = string.Empty;
             string strContent = string.Empty;
             string[] stringMsg;
             string VehNO = string.Empty;
-            bool IsExcelConflict = false;
-            bool fIns = false;
+            bool fInvoParsed = false;
+            bool fQrCodeOk = false;
 
             //获取当前文件exe路径
             string basedir = AppDomain.CurrentDomain.BaseDirectory;
@@ -50,10 +50,10 @@ namespace EleInvoicePrint
             bool fBuyFang_name = false;
             bool fBuyFang_taxno = false;
             bool fSellFang_taxno = false;
-            bool fIsTaxFree = false;
+            bool fTaxRateOk = false;
 
             DirectoryInfo folder = new DirectoryInfo(pdfPath);
-            foreach (FileInfo fileToDecompress in folder.GetFiles())
+            foreach (FileInfo invoFile in folder.GetFiles())
             {
                 if (GetInvoInfoBgWorker.CancellationPending)
                 {
@@ -79,24 +79,24 @@ namespace EleInvoicePrint
                 // ProcfileCnt counts every file in the folder, including non-PDFs, so it can be
                 // compared with FileCntInPdfDir.
                 ProcfileCnt++;
-                if (fileToDecompress.Extension.ToUpper() == ".PDF")
+                if (invoFile.Extension.ToUpper() == ".PDF")
                 {
                     try
                     {
-                        doc.LoadFromFile(pdfPath + @"\" + fileToDecompress.Name);
+                        doc.LoadFromFile(pdfPath + @"\" + invoFile.Name);
                     }
                     catch (Exception)
                     {
                         getInvoiceInfo.fGetFail = true;
-                        getInvoiceInfo.fileName = fileToDecompress.Name;                      
+                        getInvoiceInfo.fileName = invoFile.Name;                      
                         goto L1;
                     }
 
                     // Only the first page is scanned for the QR code.
                     PdfPageBase page = doc.Pages[0];
-                    IsExcelConflict = false;
-                    fIns = false;
-                    sNumber = string.Empty;
+                    fInvoParsed = false;
+                    fQrCodeOk = false;
+                    qrCodeText = string.Empty;
                     Image[] images = page.ExtractImages();
                     if (null != images && images.Length > 0)
                     {
@@ -104,13 +104,13 @@ namespace EleInvoicePrint
                         using (MemoryStream ms = new MemoryStream())
                         {
                             imge.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-                            sNumber = ReadQRCode(ms);
+                            qrCodeText = ReadQRCode(ms);
                             // The first embedded image whose decoded text contains a comma is
                             // taken as the invoice QR code. Images that decode to nothing or to
                             // text without commas are skipped.
-                            if (!sNumber.Equals(string.Empty) && sNumber.Contains(","))
+                            if (!qrCodeText.Equals(string.Empty) && qrCodeText.Contains(","))
                             {
-                                fIns = true;
+                                fQrCodeOk = true;
                                 ms.Flush();
                                 break;
                             }
@@ -118,12 +118,12 @@ namespace EleInvoicePrint
                         }
                         // The images are read; their bitmaps are released at once.
                         Array.ForEach(images, imge => imge.Dispose());
-                        if (fIns)
+                        if (fQrCodeOk)
                         {
                             // QR fields are comma-separated. Index 1 is the type code, 2 the
                             // invoice code, 3 the number, 4 the amount, 5 the date and 6 the check
                             // code.
-                            string[] qrcodeinfo = sNumber.Split(',');
+                            string[] qrcodeinfo = qrCodeText.Split(',');
                             if (qrcodeinfo.Length >= 7)
                             {
                                 try
@@ -135,7 +135,7 @@ namespace EleInvoicePrint
                                     {
                                         getInvoiceInfo.fRepeat = true;
                                         getInvoiceInfo.invoiceNo = qrcodeinfo[3].Trim();
-                                        getInvoiceInfo.fileName = fileToDecompress.Name;
+                                        getInvoiceInfo.fileName = invoFile.Name;
                                     }
                                     else
                                     {
@@ -165,7 +165,7 @@ namespace EleInvoicePrint
                                 {
                                     Console.WriteLine(ex.Message);
                                     getInvoiceInfo.fGetFail = true;
-                                    getInvoiceInfo.fileName = fileToDecompress.Name;                                 
+                                    getInvoiceInfo.fileName = invoFile.Name;                                 
                                     goto L1;
                                 }
                             }
@@ -179,13 +179,13 @@ namespace EleInvoicePrint
                     {
                         try
                         {
-                            strContent = getPdfFullContent(pdfPath + @"\" + fileToDecompress.Name);
+                            strContent = getPdfFullContent(pdfPath + @"\" + invoFile.Name);
                         }
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex.Message);
                             getInvoiceInfo.fGetFail = true;
-                            getInvoiceInfo.fileName = fileToDecompress.Name;
+                            getInvoiceInfo.fileName = invoFile.Name;
                             goto L1;
                         }
 
@@ -196,7 +196,7 @@ namespace EleInvoicePrint
                             if (!strContent.Contains("发票") || !strContent.Contains("通行日期") || !strContent.Contains("车牌号"))
                             {
                                 getInvoiceInfo.fGetFail = true;
-                                getInvoiceInfo.fileName = fileToDecompress.Name;
+                                getInvoiceInfo.fileName = invoFile.Name;
                                 goto L1;
                             }
                             int i = 0;
@@ -232,7 +232,7 @@ namespace EleInvoicePrint
                                             if (myAccessHelp.MatchItemValue(DbFileFullName, DbPsw, "record", "InvoiceNo", getInvoiceInfo.invoiceNo))
                                             {
                                                 getInvoiceInfo.fRepeat = true;
-                                                getInvoiceInfo.fileName = fileToDecompress.Name;
+                                                getInvoiceInfo.fileName = invoFile.Name;
                                             }
                                             break;
                                         }
@@ -240,14 +240,14 @@ namespace EleInvoicePrint
                                     if (getInvoiceInfo.invoiceNo.Equals(string.Empty))
                                     {
                                         getInvoiceInfo.fGetFail = true;
-                                        getInvoiceInfo.fileName = fileToDecompress.Name;
+                                        getInvoiceInfo.fileName = invoFile.Name;
                                         goto L1;
                                     }
                                 }
                                 else
                                 {
                                     getInvoiceInfo.fGetFail = true;
-                                    getInvoiceInfo.fileName = fileToDecompress.Name;
+                                    getInvoiceInfo.fileName = invoFile.Name;
                                     goto L1;
                                 }
                             }
@@ -259,7 +259,7 @@ namespace EleInvoicePrint
                                 fBuyFang_taxno = false;
                                 fSellFang_taxno = false;
                                 fSellFang_name = false;
-                                fIsTaxFree = false;
+                                fTaxRateOk = false;
 
                                 SetExcelCellValUser(myexcel, ExcelRowCnt, 2, "发票种类", getInvoiceInfo.invoiceType, ExcelCellStyle);                              
                                 SetExcelCellValUser(myexcel, ExcelRowCnt, 2, "发票号码", getInvoiceInfo.invoiceNo, ExcelCellStyle);
@@ -274,7 +274,7 @@ namespace EleInvoicePrint
                                     // This flag is set as soon as any text line is visited for a
                                     // non-repeat invoice. It then drives the file move and the
                                     // database record below.
-                                    IsExcelConflict = true;
+                                    fInvoParsed = true;
                                     if (item.Contains("发票代码"))
                                     {
                                         if (getInvoiceInfo.invoiceCode.Equals(string.Empty))
@@ -341,16 +341,16 @@ namespace EleInvoicePrint
                                     }
                                     else if (item.Contains("价税合计"))
                                     {
-                                        string fgh;
+                                        string rmbSign;
                                         // Both the full-width ￥ and the half-width ¥ signs are
                                         // handled, because the sign used varies.
                                         if (item.Contains("￥"))
                                         {
-                                            fgh = "￥";
+                                            rmbSign = "￥";
                                         }
                                         else
                                         {
-                                            fgh = "¥";
+                                            rmbSign = "¥";
                                         }
                                         // Runs of two or more whitespace characters become commas,
                                         // so "价税合计   ￥12.50" splits into "价税合计" and "￥12.50". The
@@ -358,9 +358,9 @@ namespace EleInvoicePrint
                                         string[] sjheji = Regex.Replace(item.Trim(), @"\s{2,}", ",").Trim().Split(',');
                                         foreach (string sjhnejis in sjheji)
                                         {
-                                            if (sjhnejis.Contains(fgh))
+                                            if (sjhnejis.Contains(rmbSign))
                                             {
-                                                fIndex = sjhnejis.IndexOf(fgh) + fgh.Length;
+                                                fIndex = sjhnejis.IndexOf(rmbSign) + rmbSign.Length;
                                                 string sjhj = sjhnejis.Substring(fIndex, sjhnejis.Length - fIndex);
                                                 SetExcelCellValUser(myexcel, ExcelRowCnt, 2, "价税合计", sjhj.Trim(), ExcelCellStyle);
                                                 fJshjOk = true;
@@ -423,11 +423,11 @@ namespace EleInvoicePrint
                                                     if (CheckFpGfxx_cb.Checked && !myname2[1].Trim().Equals(BuyerName_tb.Text.Trim()))
                                                     {
                                                         getInvoiceInfo.fBuyerMsgErr = true;
-                                                        getInvoiceInfo.fileName = fileToDecompress.Name;
+                                                        getInvoiceInfo.fileName = invoFile.Name;
                                                         // After this move the file is no longer in pdfPath,
                                                         // so the later move to ProcOkFileSavePath is never
                                                         // reached for this file.
-                                                        File.Move(pdfPath + @"\" + fileToDecompress.Name, BuyerMsgErrFileSavePath + @"\" + fileToDecompress.Name);
+                                                        File.Move(pdfPath + @"\" + invoFile.Name, BuyerMsgErrFileSavePath + @"\" + invoFile.Name);
                                                         goto L1;
                                                     }
                                                     break;
@@ -461,7 +461,7 @@ namespace EleInvoicePrint
                                                     if (CheckFpGfxx_cb.Checked && !taxNo[1].Trim().Equals(BuyerTaxNo_tb.Text.Trim()))
                                                     {
                                                         getInvoiceInfo.fBuyerMsgErr = true;
-                                                        getInvoiceInfo.fileName = fileToDecompress.Name;
+                                                        getInvoiceInfo.fileName = invoFile.Name;
                                                         goto L1;
                                                     }
                                                     fBuyFang_taxno = true;
@@ -488,7 +488,7 @@ namespace EleInvoicePrint
                                     {
                                         strFTitle_index = i;
                                     }
-                                    else if(strFTitle_index > 0 && !fIsTaxFree && item.Contains("*") && item.Contains("."))
+                                    else if(strFTitle_index > 0 && !fTaxRateOk && item.Contains("*") && item.Contains("."))
                                     {
                                         if (item.Contains("不征税") || item.Contains("%"))
                                         {
@@ -501,7 +501,7 @@ namespace EleInvoicePrint
                                                     // on. The move into ProcOkFileSavePath later in the
                                                     // loop then acts on a file that is already gone, and
                                                     // its exception is only logged.
-                                                    File.Move(pdfPath + @"\" + fileToDecompress.Name, NoTaxInvoFileSavePath + @"\" + fileToDecompress.Name);
+                                                    File.Move(pdfPath + @"\" + invoFile.Name, NoTaxInvoFileSavePath + @"\" + invoFile.Name);
                                                 }
                                             }
                                             else
@@ -533,7 +533,7 @@ namespace EleInvoicePrint
                                                         // Once a rate has been written, later lines with "*"
                                                         // and "." are ignored, so only one item line reaches
                                                         // the sheet.
-                                                        fIsTaxFree = true;
+                                                        fTaxRateOk = true;
                                                         break;
                                                     }
                                                 } 
@@ -596,13 +596,13 @@ namespace EleInvoicePrint
                         {
                             Console.WriteLine(ex.Message);
                             getInvoiceInfo.fGetFail = true;
-                            getInvoiceInfo.fileName = fileToDecompress.Name;
+                            getInvoiceInfo.fileName = invoFile.Name;
                             goto L1;
                         }
                     }
-                    if (IsExcelConflict)
+                    if (fInvoParsed)
                     {
-                        IsExcelConflict = false;
+                        fInvoParsed = false;
                         try
                         {
                             string fname;
@@ -618,7 +618,7 @@ namespace EleInvoicePrint
                                 }
                                 else
                                 {
-                                    fname = fileToDecompress.Name;
+                                    fname = invoFile.Name;
                                 }
                                 // Path.GetFileName strips any directory part taken from the
                                 // invoice number or plate, so the move stays inside
@@ -627,20 +627,20 @@ namespace EleInvoicePrint
                                 fname = Path.GetFileName(fname);
                                 if (string.IsNullOrEmpty(fname))
                                 {
-                                    fname = fileToDecompress.Name;
+                                    fname = invoFile.Name;
                                 }
                             }
                             else
                             {
-                                fname = fileToDecompress.Name;
+                                fname = invoFile.Name;
                             }
-                            File.Move(pdfPath + @"\" + fileToDecompress.Name, ProcOkFileSavePath + @"\" + fname);
+                            File.Move(pdfPath + @"\" + invoFile.Name, ProcOkFileSavePath + @"\" + fname);
                         }
                         catch (Exception ex)
                         {
                             // A failed move is only logged. The invoice still gets a sheet row and
                             // a database record.
-                            Console.WriteLine("文件：" + fileToDecompress.Name + "移动失败；原因：" + ex.Message);
+                            Console.WriteLine("文件：" + invoFile.Name + "移动失败；原因：" + ex.Message);
                         }
                         myexcel.SetValue(ExcelRowCnt, 0, ExcelRowCnt.ToString(), ExcelCellStyle);
                         myexcel.SetValue(ExcelRowCnt, 1, DateTime.Now.ToString("yyyy-MM-dd"), ExcelCellStyle);

@@ -869,8 +869,8 @@ namespace EleInvoicePrint
                     if (!cjNian.Equals(dqNian))
                     {
 
-                        DialogResult resultPointer = MessageBox.Show("数据库陈旧，数据库文件是" + cjNian + "年创建的！\r\n是否重新创建新的数据库？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                        if (resultPointer == DialogResult.Yes)
+                        DialogResult dResult = MessageBox.Show("数据库陈旧，数据库文件是" + cjNian + "年创建的！\r\n是否重新创建新的数据库？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                        if (dResult == DialogResult.Yes)
                         {
                             string pathStr = bakupPath + @"\手动备份";
                             if (!System.IO.Directory.Exists(pathStr))

@@ -58,27 +58,27 @@ namespace EleInvoicePrint
                 }
                 myAccessHelp = new AccessHelper.AccessHelp();
                 AccessMultItems FaccessMultItems = new AccessMultItems();
-                int aaa = dataGridView1.SelectedRows.Count;
+                int selRowCnt = dataGridView1.SelectedRows.Count;
                 int delNum = 0;
                 // The selected rows are taken before the loop: removing a row changes SelectedRows,
                 // and under Mono its first entry is then not the next selected row.
-                DataGridViewRow[] selRows = new DataGridViewRow[aaa];
+                DataGridViewRow[] selRows = new DataGridViewRow[selRowCnt];
                 dataGridView1.SelectedRows.CopyTo(selRows, 0);
-                while (aaa > 0)
+                while (selRowCnt > 0)
                 {
-                    aaa--;
+                    selRowCnt--;
                     FaccessMultItems = new AccessMultItems();
                     FaccessMultItems.name = "InvoiceNo";
                     // Cells[1] is taken as the invoice number. Deletion matches on that number, so
                     // every record sharing it is removed.
-                    FaccessMultItems.val = selRows[aaa].Cells[1].Value.ToString().Trim();
+                    FaccessMultItems.val = selRows[selRowCnt].Cells[1].Value.ToString().Trim();
                     FaccessMultItems.fFuzzyQuery = false;
                     //提交删除
                     if (myAccessHelp.MultCondDelTabRecord(DbFileFullName, DbPsw, "record", new AccessMultItems[] { FaccessMultItems }))
                     {
                         // The grid row is removed only after the database delete reports success,
                         // through its row in the bound view, which also keeps Mono's grid in step.
-                        ((System.Data.DataRowView)selRows[aaa].DataBoundItem).Delete();
+                        ((System.Data.DataRowView)selRows[selRowCnt].DataBoundItem).Delete();
                         delNum++;
                     }
                 }

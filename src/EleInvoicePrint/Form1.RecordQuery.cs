@@ -38,7 +38,7 @@ namespace EleInvoicePrint
             }
 
             myAccessHelp = new AccessHelper.AccessHelp();
-            DataSet cus = new DataSet();
+            DataSet recordDs = new DataSet();
             // Only when all four text boxes are blank and both date checkboxes are unchecked is
             // the query unfiltered.
             if (qry_ksrq_tb.Text.Trim().Equals(string.Empty) && qry_jsrq_tb.Text.Trim().Equals(string.Empty) && textBox11.Text.Trim().Equals(string.Empty) && textBox12.Text.Trim().Equals(string.Empty) && !SelInputDate_cb.Checked && !SelInvoDate_cb.Checked)
@@ -46,12 +46,12 @@ namespace EleInvoicePrint
                 //未输入任何条件，则查询所有
                 try
                 {
-                    cus = myAccessHelp.GetTabAllRecord(DbFileFullName, DbPsw, "record");
+                    recordDs = myAccessHelp.GetTabAllRecord(DbFileFullName, DbPsw, "record");
                     // Columns are looked up by name below, so the result must have a table, at
                     // least one row and at least one column before any header is touched.
-                    if (cus != null && cus.Tables.Count > 0 && cus.Tables[0].Rows.Count > 0 && cus.Tables[0].Columns.Count > 0)
+                    if (recordDs != null && recordDs.Tables.Count > 0 && recordDs.Tables[0].Rows.Count > 0 && recordDs.Tables[0].Columns.Count > 0)
                     {
-                        dataGridView1.DataSource = cus.Tables[0].DefaultView;
+                        dataGridView1.DataSource = recordDs.Tables[0].DefaultView;
                         // These names must match the database field names exactly. Only the
                         // displayed header text is changed.
                         dataGridView1.Columns["InputDate"].AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
@@ -60,7 +60,7 @@ namespace EleInvoicePrint
                         dataGridView1.Columns["Amount"].HeaderText = "发票金额";
                         dataGridView1.Columns["InvoiceDate"].HeaderText = "发票日期";
                         dataGridView1.Columns["VehNo"].HeaderText = "车牌号";
-                        MessageBox.Show("查询到" + cus.Tables[0].Rows.Count.ToString() + "条记录！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        MessageBox.Show("查询到" + recordDs.Tables[0].Rows.Count.ToString() + "条记录！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     else
                     {
@@ -122,17 +122,17 @@ namespace EleInvoicePrint
                     qryfield = "InvoiceDate";
                 }
                 //进行查询
-                cus = myAccessHelp.MultCondGetTabRecordBetweenTime(DbFileFullName, DbPsw, "record", qryfield, qry_ksrq_tb.Text, qry_jsrq_tb.Text, FaccessMultItems);
-                if (cus != null && cus.Tables.Count > 0 && cus.Tables[0].Rows.Count > 0 && cus.Tables[0].Columns.Count > 0)
+                recordDs = myAccessHelp.MultCondGetTabRecordBetweenTime(DbFileFullName, DbPsw, "record", qryfield, qry_ksrq_tb.Text, qry_jsrq_tb.Text, FaccessMultItems);
+                if (recordDs != null && recordDs.Tables.Count > 0 && recordDs.Tables[0].Rows.Count > 0 && recordDs.Tables[0].Columns.Count > 0)
                 {
-                    dataGridView1.DataSource = cus.Tables[0].DefaultView;
+                    dataGridView1.DataSource = recordDs.Tables[0].DefaultView;
                     dataGridView1.Columns["InputDate"].AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
                     dataGridView1.Columns["InputDate"].HeaderText = "录入日期";
                     dataGridView1.Columns["InvoiceNo"].HeaderText = "发票号码";
                     dataGridView1.Columns["Amount"].HeaderText = "发票金额";
                     dataGridView1.Columns["InvoiceDate"].HeaderText = "发票日期";
                     dataGridView1.Columns["VehNo"].HeaderText = "车牌号";
-                    MessageBox.Show("查询到" + cus.Tables[0].Rows.Count.ToString() + "条记录！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show("查询到" + recordDs.Tables[0].Rows.Count.ToString() + "条记录！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
                 else
                 {
@@ -140,9 +140,9 @@ namespace EleInvoicePrint
                 }
             }
             // Disposed on every path once the result has been bound or discarded.
-            if (cus != null)
+            if (recordDs != null)
             {
-                cus.Dispose();
+                recordDs.Dispose();
             }
 
             myAccessHelp = null;
