@@ -15,7 +15,7 @@ using ZXing;
 
 namespace EleInvoicePrint.Tests
 {
-    /// <summary>J12 machine licence, J13 USB key, J14 contact and info, J15 window rules, the RSA rule.</summary>
+    /// <summary>Machine licence, USB key, contact and info, window rules, the RSA rule.</summary>
     public class LicenceTests
     {
         static string Clip() { return ProgramHarness.OnUi(() => Clipboard.GetText()); }

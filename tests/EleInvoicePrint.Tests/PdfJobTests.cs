@@ -10,7 +10,7 @@ using Xunit;
 
 namespace EleInvoicePrint.Tests
 {
-    /// <summary>J2 batch extraction and J3 batch printing, on invoices the tests make.</summary>
+    /// <summary>Batch extraction and batch printing, on invoices the tests make.</summary>
     public class PdfJobTests
     {
         const string Buyer = "北京测试科技有限公司", BuyerTax = "91110108MA00000001";

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace EleInvoicePrint.Tests
 {
-    /// <summary>J8 query, J9 export, J10 delete, J11 backup and restore, and AccessHelp's query rules.</summary>
+    /// <summary>Record query, export, delete, backup and restore, and AccessHelp's query rules.</summary>
     public class RecordTests
     {
         static readonly string[][] Records =

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace EleInvoicePrint.Tests
 {
-    /// <summary>J4 export fields, J5 folders, J6 options, J7 company and buyer check.</summary>
+    /// <summary>Export fields, folders, options, company and buyer check.</summary>
     public class SettingsTests
     {
         static string Cfg(string key) { return SystemConfigHelper.GetConfigData(key, null); }

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace EleInvoicePrint.Tests
 {
-    /// <summary>J1 start, the window (issue 3), the trial rules behind Form1_Load.</summary>
+    /// <summary>Start, the window, the trial rules behind Form1_Load.</summary>
     public class StartTests
     {
         static string Reg(string path, string name)
