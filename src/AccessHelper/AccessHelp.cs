@@ -105,25 +105,25 @@ namespace AccessHelper
                    cn.Open(connString, null, null, (int)ADODB.ConnectOptionEnum.adConnectUnspecified);
                    try
                    {
-                   Catalog catalog = new Catalog();
-                   catalog.ActiveConnection = cn;
+                       Catalog catalog = new Catalog();
+                       catalog.ActiveConnection = cn;
 
 
-                   Table newTable = new ADOX.Table();
-                   newTable.Name = tabName;
-                   foreach (Column column in colums)
-                   {
+                       Table newTable = new ADOX.Table();
+                       newTable.Name = tabName;
+                       foreach (Column column in colums)
+                       {
 
-                       // A column must be bound to the catalog before it is appended to a table
-                       // through that catalog's connection.
-                       column.ParentCatalog = catalog;
+                           // A column must be bound to the catalog before it is appended to a table
+                           // through that catalog's connection.
+                           column.ParentCatalog = catalog;
 
-                       // The size argument is 0, so no defined size is passed for the text column.
-                       newTable.Columns.Append(column, ADOX.DataTypeEnum.adVarWChar, 0);
-                   }
+                           // The size argument is 0, so no defined size is passed for the text column.
+                           newTable.Columns.Append(column, ADOX.DataTypeEnum.adVarWChar, 0);
+                       }
 
-                   catalog.Tables.Append(newTable);
-                   fRet = true;
+                       catalog.Tables.Append(newTable);
+                       fRet = true;
                    }
                    finally
                    {
@@ -513,10 +513,10 @@ namespace AccessHelper
             }
             finally
             {
-            oleConn.Close();
-            oleConn.Dispose();
-            myDa.Dispose();
-            myComm.Dispose();
+                oleConn.Close();
+                oleConn.Dispose();
+                myDa.Dispose();
+                myComm.Dispose();
             }
 
             return myDs;
@@ -793,10 +793,10 @@ namespace AccessHelper
             }
             finally
             {
-            oleConn.Close();
-            oleConn.Dispose();
-            myDa.Dispose();
-            myComm.Dispose();
+                oleConn.Close();
+                oleConn.Dispose();
+                myDa.Dispose();
+                myComm.Dispose();
             }
 
             return myDs;

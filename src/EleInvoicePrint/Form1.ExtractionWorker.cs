@@ -101,21 +101,21 @@ namespace EleInvoicePrint
                     if (null != images && images.Length > 0)
                     {
                         foreach (Image imge in images)
-                        using (MemoryStream ms = new MemoryStream())
-                        {
-                            imge.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-                            qrCodeText = ReadQRCode(ms);
-                            // The first embedded image whose decoded text contains a comma is
-                            // taken as the invoice QR code. Images that decode to nothing or to
-                            // text without commas are skipped.
-                            if (!qrCodeText.Equals(string.Empty) && qrCodeText.Contains(","))
+                            using (MemoryStream ms = new MemoryStream())
                             {
-                                fQrCodeOk = true;
+                                imge.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                                qrCodeText = ReadQRCode(ms);
+                                // The first embedded image whose decoded text contains a comma is
+                                // taken as the invoice QR code. Images that decode to nothing or to
+                                // text without commas are skipped.
+                                if (!qrCodeText.Equals(string.Empty) && qrCodeText.Contains(","))
+                                {
+                                    fQrCodeOk = true;
+                                    ms.Flush();
+                                    break;
+                                }
                                 ms.Flush();
-                                break;
                             }
-                            ms.Flush();
-                        }
                         // The images are read; their bitmaps are released at once.
                         Array.ForEach(images, imge => imge.Dispose());
                         if (fQrCodeOk)

@@ -169,8 +169,8 @@ namespace EleInvoicePrint
             using (StringFormat sf = new StringFormat())
             using (SolidBrush brush = new SolidBrush(e.ForeColor))
             {
-            sf.LineAlignment = StringAlignment.Center;
-            e.Graphics.DrawString(listBox1.Items[e.Index].ToString(), e.Font, brush, e.Bounds, sf);
+                sf.LineAlignment = StringAlignment.Center;
+                e.Graphics.DrawString(listBox1.Items[e.Index].ToString(), e.Font, brush, e.Bounds, sf);
             }
         }
 
@@ -194,8 +194,8 @@ namespace EleInvoicePrint
             using (StringFormat sf = new StringFormat())
             using (SolidBrush brush = new SolidBrush(e.ForeColor))
             {
-            sf.LineAlignment = StringAlignment.Center;
-            e.Graphics.DrawString(listBox2.Items[e.Index].ToString(), e.Font, brush, e.Bounds, sf);
+                sf.LineAlignment = StringAlignment.Center;
+                e.Graphics.DrawString(listBox2.Items[e.Index].ToString(), e.Font, brush, e.Bounds, sf);
             }
         }
 

@@ -411,15 +411,15 @@ namespace EleInvoicePrint
             // The document is released also when a damaged file makes loading or reading throw.
             try
             {
-            pdfDoc.LoadFromFile(pdfFile);
-            foreach (PdfPageBase page in pdfDoc.Pages)
-            {
-                StrBui.Append(page.ExtractText());
-            }
+                pdfDoc.LoadFromFile(pdfFile);
+                foreach (PdfPageBase page in pdfDoc.Pages)
+                {
+                    StrBui.Append(page.ExtractText());
+                }
             }
             finally
             {
-            pdfDoc.Dispose();
+                pdfDoc.Dispose();
             }
             return StrBui.ToString();
         }
