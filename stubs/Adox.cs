@@ -125,7 +125,7 @@ namespace ADODB
     public interface Connection
     {
         string ConnectionString { get; }
-        void Open(string ConnectionString = "", string UserID = "", string Password = "", int Options = -1);
+        void Open(string ConnectionString = "", string UserID = "", string Password = "", int Options = (int)ConnectOptionEnum.adConnectUnspecified);
         void Close();
     }
 
@@ -135,7 +135,7 @@ namespace ADODB
     {
         public string ConnectionString { get; private set; }
 
-        public void Open(string ConnectionString = "", string UserID = "", string Password = "", int Options = -1)
+        public void Open(string ConnectionString = "", string UserID = "", string Password = "", int Options = (int)ConnectOptionEnum.adConnectUnspecified)
         {
             string path = OleDbConnection.DataSourceOf(ConnectionString);
             if (!File.Exists(path))
